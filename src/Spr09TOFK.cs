@@ -13,7 +13,7 @@ namespace RR
 {
     public class Spr09TOFK : Form
     {
-        string Ldel = "W";
+        string Ldel = "Where  sign_delete = 'W'";
 
         private IContainer components = null;
 
@@ -252,8 +252,8 @@ namespace RR
                 {
 
                     Ss[0] = Dr1["CODE_TOFK"].ToString();
-                    Ss[1] = Dr1["F_name_tofk"].ToString();
-                    Ss[2] = Dr1["S_name_tofk"].ToString();
+                    Ss[1] = Dr1["S_name_tofk"].ToString();
+                    Ss[2] = Dr1["F_name_tofk"].ToString();
                     Ss[3] = Dr1["sign_delete"].ToString();
                     if (Dr1["sign_delete"].ToString() == "W") Ss[3] = "Действующий";
                     if (Dr1["sign_delete"].ToString() == "D") Ss[3] = "Недействующий";

@@ -258,7 +258,7 @@ namespace RR
         {
             //если пользователь уже введен - Выход
             string strselect = " select Count(*) from  spr_login  ";
-            strselect += " Where Id_user = " + Convert.ToInt32(FStart.GUser._Id_user);
+            strselect += " Where Id_user = " + Convert.ToInt32(_Id_user);
             using (OleDbCommand com = new OleDbCommand(strselect, FStart.Gds._OleCon2007))
             {
                 if (Convert.ToInt32(com.ExecuteScalar()) != 0)
@@ -281,7 +281,7 @@ namespace RR
                 com.Parameters.Add(new OleDbParameter("c", OleDbType.Char, 1));
                 com.Parameters.Add(new OleDbParameter("b", OleDbType.VarChar,10));
 
-                com.Parameters["u"].Value = (int)FStart.GUser._Id_user;
+                com.Parameters["u"].Value = (int)_Id_user;
                 com.Parameters["a"].Value = _Login;
                 com.Parameters["c"].Value = Convert.ToInt16(_Code_acces);
                 com.Parameters["b"].Value =_Pass_word;
@@ -404,8 +404,8 @@ namespace RR
                   {
                   Com.Parameters.Add("?o", OleDbType.VarChar,20);
                   Com.Parameters.Add("?a", OleDbType.VarChar,20);
-                  Com.Parameters["?o"].Value = _Login;
-                  Com.Parameters["?a"].Value = _Pass_word;
+                  Com.Parameters["?o"].Value = _Login.Trim();
+                  Com.Parameters["?a"].Value = _Pass_word.Trim();
                   OleDbDataReader reader2 = Com.ExecuteReader();
 
                   if (reader2.HasRows)

@@ -390,8 +390,8 @@ namespace RR
             }
 
             Query = " INSERT INTO  RR_ROW_LBO(Id_RR,CODE_GLAVA,CODE_RAZDEL,CODE_STATIA, ";
-            Query = Query + "CODE_VID,CODE_KOSGU,LBO_YEAR1,LBO_YEAR2,LBO_YEAR3)";
-            Query = Query + " VALUES(?,?,?,?,?,?,?,?,?)";
+            Query = Query + "CODE_VID,CODE_KOSGU,LBO_YEAR1,LBO_YEAR2,LBO_YEAR3,CODE_PUPOSE,COMMENT)";
+            Query = Query + " VALUES(?,?,?,?,?,?,?,?,?,?,?)";
             acom = new OleDbCommand(Query, FStart.Gds._OleCon2007);
             using (acom)
             {
@@ -404,6 +404,8 @@ namespace RR
                 acom.Parameters.Add(new OleDbParameter("?u", System.Data.OleDb.OleDbType.Decimal));
                 acom.Parameters.Add(new OleDbParameter("?t", System.Data.OleDb.OleDbType.Decimal));
                 acom.Parameters.Add(new OleDbParameter("?r", System.Data.OleDb.OleDbType.Decimal));
+                acom.Parameters.Add(new OleDbParameter("?l", System.Data.OleDb.OleDbType.VarChar));
+                acom.Parameters.Add(new OleDbParameter("?m", System.Data.OleDb.OleDbType.VarChar));
                 foreach (System.Windows.Forms.ListViewItem item in PLvLBO.Items)
                 {
                     acom.Parameters["?o"].Value = _ID_RR;
@@ -415,6 +417,8 @@ namespace RR
                     acom.Parameters["?u"].Value = item.SubItems[4].Text;
                     acom.Parameters["?t"].Value = item.SubItems[5].Text;
                     acom.Parameters["?r"].Value = item.SubItems[6].Text;
+                    acom.Parameters["?l"].Value = item.SubItems[7].Text.Trim().Length == 0 ? " " : item.SubItems[7].Text;
+                    acom.Parameters["?m"].Value = item.SubItems[8].Text.Trim().Length == 0 ? " " : item.SubItems[8].Text;
                     acom.ExecuteNonQuery();
                 }
             }
@@ -874,7 +878,7 @@ namespace RR
             }
             Query = " Update RR_info Set Id_bp = " + Convert.ToInt32(_ID_BP) + ",";
             Query = Query + " Id_TOFK = " + Convert.ToInt32(_ID_TOFK) + ",";
-            Query = Query + " Id_ACCONT = " + Convert.ToInt32(_ID_ACCOUNT);
+            Query = Query + " ID_ACCOUNT = " + Convert.ToInt32(_ID_ACCOUNT);
             Query = Query + " Where Id_RR = " + _ID_RR;
             acom = new OleDbCommand(Query, FStart.Gds._OleCon2007);
             using (acom)

@@ -1162,7 +1162,7 @@ namespace RR
         {
             Boolean _ret = false;
             String _sel = "SELECT SPR_USER.FIO FROM SPRAVKA_9_INFO LEFT JOIN  SPR_USER ON SPR_USER.ID_USER = SPRAVKA_9_INFO.ID_USER_LOCK WHERE ID_SPRAVKA = "+ID_SPRAVKA+
-                " AND (ID_USER_LOCK <> NULL AND ID_USER_LOCK <> "+FStart.GUser._Id_user + ")";
+                " AND (ID_USER_LOCK IS NOT NULL AND ID_USER_LOCK <> "+FStart.GUser._Id_user + ")";
 
             OleDbCommand _OleDb = new OleDbCommand(_sel, FStart.Gds._OleCon2007);
             OleDbDataReader _OleDr = _OleDb.ExecuteReader();

@@ -694,6 +694,8 @@ namespace RR
            Dtp1.Value = Convert.ToDateTime(U02LookKu.GKUINFO._DATE_KU);
            Dtp2.Value = Convert.ToDateTime(U02LookKu.GKUINFO._DATE_ACTIV_KU);
            Dtp3.Value = Convert.ToDateTime(U02LookKu.GKUINFO._DATE_SIGNATURE_KU);
+           // даты заданы: в Windows флажки отмечает сама установка Value, в Mono нет
+           Dtp1.Checked = Dtp2.Checked = Dtp3.Checked = true;
            CbSecret.SelectedValue = Convert.ToInt32(U02LookKu.GKUINFO._ID_SECRET);
            TbSpec.Text = U02LookKu.GKUINFO._NAME_SPEC_DIRECTIVE;
            tb_Fio.Text = U02LookKu.GKUINFO._FIO_EXECUTOR;

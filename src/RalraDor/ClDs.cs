@@ -401,7 +401,7 @@ namespace RR
 
                 if (_Code_return == -1)
                 {
-                    sdiss = " Select _Fio  From Spr_user ";
+                    sdiss = " Select Fio  From Spr_user ";
                     sdiss = sdiss + "  Where ID_User = " + Convert.ToInt32(LSDSSD);
                     lcom = new OleDbCommand(sdiss, con);
                     using (lcom)
@@ -410,7 +410,7 @@ namespace RR
 
                         while (Lrd.Read())
                         {
-                            MessageBox.Show("Документ заблокирован пользователем - " + Lrd["_Fio"].ToString(),
+                            MessageBox.Show("Документ заблокирован пользователем - " + Lrd["Fio"].ToString(),
                                             "Внимание!",
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Hand);

@@ -1210,7 +1210,7 @@ namespace RR
         public bool IsLock()
         {
             bool _l = false;
-            string _query = @"SELECT SPR_USER.FIO FROM SPRAVKA_5_INFO LEFT JOIN  SPR_USER ON SPR_USER.ID_USER = SPRAVKA_5_INFO.ID_USER_LOCK WHERE ID_SPRAVKA = " + ID_SPRAVKA + " AND (ID_USER_LOCK <> NULL AND ID_USER_LOCK <> " + FStart.GUser._Id_user + ")";
+            string _query = @"SELECT SPR_USER.FIO FROM SPRAVKA_5_INFO LEFT JOIN  SPR_USER ON SPR_USER.ID_USER = SPRAVKA_5_INFO.ID_USER_LOCK WHERE ID_SPRAVKA = " + ID_SPRAVKA + " AND (ID_USER_LOCK IS NOT NULL AND ID_USER_LOCK <> " + FStart.GUser._Id_user + ")";
             OleDbCommand ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
             OleDbDataReader r = ocmd.ExecuteReader();
             if (r.Read())

@@ -257,6 +257,7 @@ namespace RR
 			string PStrLine;
 			string IDRASP = "0";
 			GSprav._Ierr = 0;
+			R01LookRu.GRRINFO._Code_return = 0;
 
 			//открыть файл -- читаем все строки
 			StreamReader Rest = new StreamReader (GSprav._PUTH,System.Text.Encoding.Default);
@@ -388,7 +389,7 @@ namespace RR
 		
             
 			//контроль загрузки
-			GSprav._Ierr = GSprav._Ierr + 1;
+			GSprav._Ierr += 1;
 			GSprav._MacError[GSprav._Ierr] = "Текстовый файл расходных расписаний загружен!";	
 			this.TbError.Lines = GSprav._MacError;
 			this.TbError.Refresh();
@@ -770,7 +771,7 @@ namespace RR
 
 			if (R01LookRu.GRRINFO._Code_return == -1)//проверка на наличие л.с
 			{
-				GSprav._Ierr = GSprav._Ierr + 1;
+				GSprav._Ierr += 1;
 				GSprav._MacError[GSprav._Ierr] = "В базе данных  лицевой счет отсутствует  или определен неоднозначно";	
 				this.TbError.Lines = GSprav._MacError;
 				this.TbError.Refresh();

@@ -24,7 +24,7 @@ namespace RR
 
         private ProgressBar Ppb;
         private TextBox Ltb;
-        public string[] _MacError = new string[10000];
+        public string[] _MacError = Array.ConvertAll(new string[10000], s => "");
         public short _Ierr = 0;
         public int _KolRec = 0;
         public int _KolRecLoad = 0;

@@ -134,7 +134,6 @@ namespace RR
         private DateTimePicker dtCreate;
         private Label label1;
         private Label label5;
-        private IContainer components;
 
         protected override void Dispose(bool disposing)
         {

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using FastReport;
 using System.Globalization;
-using FastReport.Barcode;
-using FastReport.Utils;
 
 namespace RR
 {
@@ -547,6 +545,7 @@ namespace RR
             str.SUM_YEAR1 = StrToDec(txtSummBA1.Text);
             str.SUM_YEAR2 = StrToDec(txtSummBA2.Text);
             str.SUM_YEAR3 = StrToDec(txtSummBA3.Text);
+            str.CODE_KOSGU = "";
             str.COMMENT = "";
 
             return str;
@@ -866,7 +865,7 @@ namespace RR
         private void btnVidIzm_Click(object sender, EventArgs e)
         {
             Frm_Spr frm = new Frm_Spr();
-            frm.InitForm(CollectionSpr.ListVidIzm, false);
+            frm.InitForm(CollectionSpr.ListVidIzm, ClassControls.EnVidIzm111);
             txtVidIzm.Tag = frm.Tag;
             if (frm.Tag != null)
             {

@@ -12,7 +12,7 @@ namespace RR
         private string _CurPath = Application.StartupPath;
         private string DrNameOtKuda;
         private short Ierr = 0;
-        private string[] MacError = new string[150];
+        private string[] MacError = Array.ConvertAll(new string[150], s => "");
         private OpenFileDialog OpFile;
 
         public Spr01LoadSpr()
@@ -68,7 +68,7 @@ namespace RR
                     F.CopyTo(_CurPath + @"\TempSprav\" + D.Name, true);
                     _PathLoad = _CurPath + @"\TempSprav";
                     string ltstrfilein = D.Name;
-                    string prg = "\"" + _CurPath + @"\rar.exe" + "\"";
+                    string prg = _CurPath + @"\rar.exe";
                     string p1_ = " e -y " + "\"" + _PathLoad + @"\" + ltstrfilein + "\"" + " " + "\"" + _PathLoad + "\"";
                     System.Diagnostics.Process.Start(prg, p1_);
                     F = null;

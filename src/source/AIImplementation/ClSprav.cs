@@ -105,6 +105,7 @@ namespace RR
                 _OlebCommand.Parameters.Add(new OleDbParameter("?a", System.Data.OleDb.OleDbType.VarChar));
                 _OlebCommand.Parameters.Add(new OleDbParameter("?b", System.Data.OleDb.OleDbType.VarChar));
                 _OlebCommand.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.VarChar));
+                _KOL_RECORD = 0;
                 while (sr.EndOfStream != true)
                 {
                     _string = sr.ReadLine();
@@ -122,6 +123,7 @@ namespace RR
                     else
                         _OlebCommand.Parameters["?d"].Value = _mas[3].Trim();
                     _OlebCommand.ExecuteNonQuery();
+                    _KOL_RECORD += 1;
                 }
             }
             sr.Close();
@@ -149,6 +151,7 @@ namespace RR
                 _OlebCommand0.Parameters.Add(new OleDbParameter("?a", System.Data.OleDb.OleDbType.VarChar));
                 _OlebCommand0.Parameters.Add(new OleDbParameter("?b", System.Data.OleDb.OleDbType.VarChar));
                 _OlebCommand0.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.VarChar));
+                _KOL_RECORD = 0;
                 while (sr.EndOfStream != true)
                 {
                     _string = sr.ReadLine();                    
@@ -165,6 +168,7 @@ namespace RR
                     else
                         _OlebCommand0.Parameters["?d"].Value = _mas[2];
                     _OlebCommand0.ExecuteNonQuery();
+                    _KOL_RECORD += 1;
                 }
             }
             sr.Close();

@@ -1125,7 +1125,7 @@ namespace RR
                          GOutText._DATE_RRR = DateTime.Parse(dr["DATE_RRR"].ToString()).ToString("dd.MM.yyyy",
                         CultureInfo.CreateSpecificCulture("en-US"));
 
-                        GOutText._DATE_RRR = DateTime.Parse(dr["DATE_ACTIV_RRR"].ToString()).ToString("dd.MM.yyyy",
+                        GOutText._DATE_ACTIV_RRR = DateTime.Parse(dr["DATE_ACTIV_RRR"].ToString()).ToString("dd.MM.yyyy",
                         CultureInfo.CreateSpecificCulture("en-US"));
                         GOutText.OutFileAP(sw);
                         GOutText.OutFileAPRC(sw);

@@ -541,8 +541,8 @@ namespace RR
                     Cmd.Parameters["?u"].Value = item.SubItems[4].Text.Replace(".", FStart.GCultureInfo.NumberFormat.NumberDecimalSeparator);
                     Cmd.Parameters["?t"].Value = item.SubItems[5].Text.Replace(".", FStart.GCultureInfo.NumberFormat.NumberDecimalSeparator);
                     Cmd.Parameters["?r"].Value = item.SubItems[6].Text.Replace(".", FStart.GCultureInfo.NumberFormat.NumberDecimalSeparator);
-                    if (item.SubItems[6].Text == "") Cmd.Parameters["?m"].Value = " ";
-                    else Cmd.Parameters["?m"].Value = item.SubItems[6].Text;
+                    if (item.SubItems[7].Text == "") Cmd.Parameters["?m"].Value = " ";
+                    else Cmd.Parameters["?m"].Value = item.SubItems[7].Text;
                     Cmd.ExecuteNonQuery();
 
                 }

@@ -135,6 +135,7 @@ namespace RR
                     if (R01LookRu.GRRINFO._Code_return == -1)
                     {
                         this.Close();
+                        return;
                     }
                     R01LookRu.GRRINFO.TestRRBa();
                     if (R01LookRu.GRRINFO._Code_return == -1)
@@ -196,11 +197,10 @@ namespace RR
                         MessageBox.Show("Не заполнен справочник КОСГУ!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    if (R01LookRu.GRRINFO._CODE_TYPE_RR == "05")
+                    if (R01LookRu.GRRINFO._CODE_TYPE_RR != "05")
                     {
-                        continue;
+                        R01LookRu.GRRINFO.TestKUBa();
                     }
-                    R01LookRu.GRRINFO.TestKUBa();
                     if (R01LookRu.GRRINFO._Code_return == -1)
                     {
                         string messs = "В РР № " + R01LookRu.GRRINFO._NUM_RR.ToString() + " для БП ";
@@ -221,11 +221,10 @@ namespace RR
                                 break;
                         }
                     }
-                    if (R01LookRu.GRRINFO._CODE_TYPE_RR == "05")
+                    if (R01LookRu.GRRINFO._CODE_TYPE_RR != "05")
                     {
-                        continue;
+                        R01LookRu.GRRINFO.TestKULboFull();
                     }
-                    R01LookRu.GRRINFO.TestKULboFull();
                     if (R01LookRu.GRRINFO._Code_return == -1)
                     {
                         string messs = "В РР № " + R01LookRu.GRRINFO._NUM_RR.ToString() + " для БП ";

@@ -135,7 +135,7 @@ namespace RR
                 _tmp.CODE_RAZDEL = ((Class_Spravka_Data_R)lv.Items[i].Tag).CODE_RAZDEL;
                 _tmp.CODE_STATIA = ((Class_Spravka_Data_R)lv.Items[i].Tag).CODE_STATIA;
                 _tmp.CODE_VID = ((Class_Spravka_Data_R)lv.Items[i].Tag).CODE_VID;
-                _tmp.COMMENT = ((Class_Spravka_Data_R)lv.Items[i].Tag).CODE_VID;
+                _tmp.COMMENT = ((Class_Spravka_Data_R)lv.Items[i].Tag).COMMENT;
                 _tmp.SUM_YEAR1 = StrToDec(txt1.Text);
                 _tmp.SUM_YEAR2 = StrToDec(txt2.Text);
                 _tmp.SUM_YEAR3 = StrToDec(txt3.Text);
