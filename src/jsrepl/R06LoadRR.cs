@@ -279,6 +279,7 @@ namespace RR
 					if (strarr[4] != "00"+FStart.GGlava._Code_Glava)
 					{
                         MessageBox.Show("Код Главы в текстовом файле не совпадает с кодом текущей Главы!","Внимание!",MessageBoxButtons.OK, MessageBoxIcon.Stop);												
+						Rest.Close();
 						btnLoad.Enabled = true;
 						btnOpen.Enabled = true;
 						btnClose.Enabled = true;

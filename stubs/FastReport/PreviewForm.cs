@@ -72,7 +72,13 @@ namespace FastReport
                 layout.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
                 layout.Controls.Add(none);
             }
+            Button close = new Button();
+            close.Text = "Закрыть";
+            close.Dock = DockStyle.Bottom;
+            close.Click += delegate { Close(); };
+            CancelButton = close;
             Controls.Add(layout);
+            Controls.Add(close);
         }
 
         private static string BoundBands(Report report, DataSourceBase src)

@@ -89,18 +89,15 @@ namespace RR.Tests
             }, Answer(path));
         }
 
-        /// <summary>R05Formir: forming date and activation date today, then Сформировать (Выход if it stays open)</summary>
+        /// <summary>R05Formir: ticks the forming date and the activation date (both today, as the form opens), then Сформировать (Выход if it stays open)</summary>
         static bool Formir(Form f, Action during = null)
         {
             if (!(f is R05Formir))
                 return false;
             f.BeginInvoke(new Action(() =>
             {
-                foreach (string n in new[] { "dtForm_RR", "dtAct_RR" })
-                {
-                    Get<DateTimePicker>(f, n).Value = DateTime.Today;
-                    Get<DateTimePicker>(f, n).Checked = true;
-                }
+                Get<DateTimePicker>(f, "dtForm_RR").Checked = true;
+                Get<DateTimePicker>(f, "dtAct_RR").Checked = true;
                 if (during != null) during();
                 Click(f, "btnForm");
                 if (f.Visible) Click(f, "btnCancel");

@@ -110,13 +110,10 @@ namespace RR.Tests
                 Assert.Equal(2, offered);   // ни черновик, ни РР другой секретности не предлагаются
                 int id = Convert.ToInt32(db.Scalar("SELECT MAX(ID_RRR) FROM RRR_INFO"));
                 Assert.Equal(new List<string> { "Черновик" }, list);
-                Assert.Equal(id.ToString(), db.Scalar("SELECT NUM_RRR FROM RRR_INFO").ToString());
-                Assert.Equal(0, Convert.ToInt32(db.Scalar("SELECT ID_SECRET FROM RRR_INFO")));
+                Assert.Equal(id + "|1|0|Иванов И.И.|Главный бухгалтер|(495) 123-45-67",
+                    db.Scalar("SELECT NUM_RRR || '|' || ID_STATUS || '|' || ID_SECRET || '|' || FIO_EXECUTOR || '|' || POST_EXECUTOR || '|' || PHONE_EXECUTOR FROM RRR_INFO"));
                 Assert.Equal(DateTime.Today, (DateTime)db.Scalar("SELECT DATE_RRR FROM RRR_INFO"));
-                Assert.Equal("Иванов И.И.|Главный бухгалтер|(495) 123-45-67", db.Scalar("SELECT FIO_EXECUTOR || '|' || POST_EXECUTOR || '|' || PHONE_EXECUTOR FROM RRR_INFO"));
-                Assert.Equal(id, Convert.ToInt32(db.Scalar("SELECT ID_RRR FROM RR_INFO WHERE ID_RR = " + rr1)));
-                Assert.Equal(id, Convert.ToInt32(db.Scalar("SELECT ID_RRR FROM RR_INFO WHERE ID_RR = " + rr2)));
-                Assert.Equal(0, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM RR_INFO WHERE ID_RRR <> 0 AND ID_RR IN (" + rrSecret + "," + rrDraft + ")")));
+                Assert.Equal(id + "," + id + ",0,0", string.Join(",", new[] { rr1, rr2, rrSecret, rrDraft }.Select(r => db.Scalar("SELECT ID_RRR FROM RR_INFO WHERE ID_RR = " + r))));
             }
         }
 
@@ -231,35 +228,6 @@ namespace RR.Tests
             }
         }
 
-        [Fact]
-        public void Form_RefusesRegistryWithDraftRR()
-        {
-            using (TestDb db = new TestDb())
-            {
-                Seed(db);
-                int id = RRR(db, 1, 0);
-                RR(db, 2, 0, id);
-                RR(db, 1, 0, id);   // после отзыва РР снова черновик
-                List<string> msgs = Ui.Run(() =>
-                {
-                    RRR01LookRu f = Open();
-                    Select(f, id);
-                    Click(f, "btnFormir");
-                    f.Close();
-                }, d =>
-                {
-                    if (!(d is RRR04Formir)) return false;
-                    Get<DateTimePicker>(d, "dtForm_RRR").Checked = true;
-                    Get<DateTimePicker>(d, "dtAct_RRR").Checked = true;
-                    ClickThenClose(d, "btnForm");
-                    return true;
-                });
-
-                Assert.Contains("Реестр № " + id + " должен содержать только сформированные расходные расписания! Формирование невозможно!", msgs);
-                Assert.Equal(1, Convert.ToInt32(db.Scalar("SELECT ID_STATUS FROM RRR_INFO")));
-            }
-        }
-
         /// <summary>Отправить ФК выбранные реестры; файл пишется в папку теста</summary>
         static List<string> Send(TestDb db, params int[] ids)
         {
@@ -301,8 +269,8 @@ namespace RR.Tests
                 string ap = "AP||" + id + "|05.03.2024|||092|Министерство финансов Российской Федерации|03951000920|9500|МОУ ФК|Федеральный бюджет|" +
                     "Министерство финансов Российской Федерации|Директор|Петров П.П.|Главный бухгалтер|Иванов И.И.|(495) 123-45-67|01.03.2024|11.03.2024|";
                 Assert.Equal(new[] { ap, ap }, lines.Where(l => l.StartsWith("AP|")));
-                Assert.Equal(new[] { "APRC||092/00101/001|", "APRC||092/00101/002|" }, lines.Where(l => l.StartsWith("APRC|")).Select(l => l.Substring(0, 20)));
-                Assert.Contains("APRC||092/00101/001|01.03.2024|04.03.2024|0|00101|Федеральное казенное учреждение|03951000101|9500|МОУ ФК||", lines[4]);
+                Assert.StartsWith("APRC||092/00101/001|01.03.2024|04.03.2024|0|00101|Федеральное казенное учреждение|03951000101|9500|МОУ ФК|||10|1000.50|0.00|0.00|700.00|", lines[4]);
+                Assert.StartsWith("APRC||092/00101/002|", lines[6]);
                 Assert.Equal(0, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM RR_INFO WHERE ID_STATUS <> 3")));
                 Assert.Equal(3, Convert.ToInt32(db.Scalar("SELECT ID_STATUS FROM RRR_INFO")));
             }

@@ -482,6 +482,7 @@ namespace RR
 
             FStart.Gds._STRFILTER = " ";
             FStart.Gds.FillRR_INFO1(lvRR);
+            lvRR_SelectedIndexChanged(this, EventArgs.Empty);
         }
 
         private void R01LookRu_FormClosing(object sender, FormClosingEventArgs e)
@@ -852,6 +853,7 @@ namespace RR
                 FStart.Gds._STRFILTER = " Where (" + FStart.Gds._STRFILTER.Substring(3) + ")";
 
             FStart.Gds.FillRR_INFO1(lvRR);
+            lvRR_SelectedIndexChanged(this, EventArgs.Empty);
         }
     }
 }

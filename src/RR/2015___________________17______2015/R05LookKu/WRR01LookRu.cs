@@ -1120,6 +1120,8 @@ namespace RR
                     {
                         GRRINFO._ID_RR = Convert.ToInt32(dr["ID_RR"]);
                         GRRINFO.Select_ID_RR_Info();
+                        GlReestr._ID_RRR = Convert.ToInt32(dr["ID_RRR"]);
+                        GlReestr.Select_RRR_Info();
 
                         GOutText._NUM_RRR = dr["NUM_RRR"].ToString().Trim();
                          GOutText._DATE_RRR = DateTime.Parse(dr["DATE_RRR"].ToString()).ToString("dd.MM.yyyy",

@@ -94,12 +94,12 @@ namespace RR
                         MessageBox.Show("Необходимо указать даты ввода в действие БА и ЛБО!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    if (this.dtBA_RR.Value < this.dtForm_RR.Value)
+                    if (this.dtBA_RR.Value.Date < this.dtForm_RR.Value.Date)
                     {
                         MessageBox.Show("Дата ввода в действие БА не может быть меньше даты формирования!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
                     }
-                    if (this.dtLbo_RR.Value < this.dtForm_RR.Value)
+                    if (this.dtLbo_RR.Value.Date < this.dtForm_RR.Value.Date)
                     {
                         MessageBox.Show("Дата ввода в действие ЛБО не может быть меньше даты формирования!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;
@@ -113,7 +113,7 @@ namespace RR
                 }
                 if (this.dtAct_RR.Checked)
                 {
-                    if (this.dtAct_RR.Value < this.dtForm_RR.Value)
+                    if (this.dtAct_RR.Value.Date < this.dtForm_RR.Value.Date)
                     {
                         MessageBox.Show("Дата ввода в действие не может быть меньше даты формирования!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                         return;

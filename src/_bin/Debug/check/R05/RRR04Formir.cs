@@ -263,22 +263,6 @@ namespace RR
                 rrr._ID_RRR = Convert.ToInt32(item.SubItems[7].Text);
                 rrr.Select_RRR_Info();
 
-                // В реестре должны быть только сформированные РР
-                DataTable tblRR = new DataTable();
-                new ClOutTextRRR().LoadRR(rrr._ID_RRR, tblRR);
-                bool formed = tblRR.Rows.Count > 0;
-                foreach (DataRow dr in tblRR.Rows)
-                {
-                    RRR01LookRu.GRRINFO._ID_RR = Convert.ToInt32(dr["ID_RR"]);
-                    RRR01LookRu.GRRINFO.Select_ID_RR_Info();
-                    formed = formed && RRR01LookRu.GRRINFO._ID_STATUS == 2;
-                }
-                if (!formed)
-                {
-                    MessageBox.Show("Реестр № " + rrr._NUM_RRR + " должен содержать только сформированные расходные расписания! Формирование невозможно!", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    return;
-                }
-
                 rrr._DATE_RRR = this.dtForm_RRR.Value.ToShortDateString();
                 rrr._DATE_ACTIVE_RRR = this.dtAct_RRR.Value.ToShortDateString();
                 rrr._FIO_CHIEF = this.cbRuc.Text;
