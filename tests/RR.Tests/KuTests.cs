@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -12,16 +13,6 @@ namespace RR.Tests
     /// </summary>
     public class KuTests
     {
-        static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        static void Click(object form, string button)
-        {
-            Get<Button>(form, button).PerformClick();
-        }
-
         /// <summary>Два уведомления: № 11 (указание 01, строки БА и ЛБО) и № 22 (указание 03)</summary>
         static void Seed(TestDb db)
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -12,13 +13,6 @@ namespace RR.Tests
     /// </summary>
     public class RRFormTests
     {
-        static T Get<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Click(object o, string button) { Get<Button>(o, button).PerformClick(); }
-
         static void Set(Form f, params string[] boxesAndTexts)
         {
             for (int i = 0; i < boxesAndTexts.Length; i += 2)

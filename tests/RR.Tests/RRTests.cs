@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -18,20 +19,6 @@ namespace RR.Tests
         const string BK = "09201131234567244226";
 
         // ---------- helpers (also for other tests that need a draft RR: Seed, WriteAp, ImportAp) ----------
-
-        static FieldInfo Field(Type t, string name)
-        {
-            for (; t != null; t = t.BaseType)
-            {
-                FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-                if (f != null) return f;
-            }
-            return null;
-        }
-
-        internal static T Get<T>(object o, string name) { return (T)Field(o.GetType(), name).GetValue(o); }
-
-        internal static void Click(object o, string button) { Get<Button>(o, button).PerformClick(); }
 
         /// <summary>Glava 092 with TOFK 9500, BP 00100 with account 03921000010, KOSGU 226; reloads FStart.GGlava</summary>
         public static void Seed(TestDb db)
@@ -65,11 +52,9 @@ namespace RR.Tests
         {
             return f =>
             {
-                FieldInfo owner = Field(f.GetType(), "owner");
-                FileDialog fd = owner == null ? null : owner.GetValue(f) as FileDialog;
-                if (fd != null)
-                    f.BeginInvoke(new Action(() => { Get<ComboBox>(fd, "fileNameComboBox").Text = path; Click(fd, "openSaveButton"); }));
-                else if (f is R06LoadRR)
+                if (AnswerFile(f, path))
+                    return true;
+                if (f is R06LoadRR)
                     f.BeginInvoke(new Action(() => { Click(f, "btnOpen"); Click(f, "btnLoad"); Click(f, "btnClose"); }));
                 else
                     return other != null && other(f);

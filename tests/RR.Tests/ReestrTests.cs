@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -13,16 +14,6 @@ namespace RR.Tests
     /// </summary>
     public class ReestrTests
     {
-        static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static void Click(object o, string button)
-        {
-            Get<Button>(o, button).PerformClick();
-        }
-
         /// <summary>Нажать кнопку диалога, на которую он отвечает сообщением и остается открытым, затем закрыть его
         /// (из цикла сообщений диалога, чтобы сообщение получило ответ)</summary>
         static void ClickThenClose(Form d, string button)

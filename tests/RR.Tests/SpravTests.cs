@@ -8,6 +8,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -18,33 +19,6 @@ namespace RR.Tests
     /// </summary>
     public class SpravTests
     {
-        static T Get<T>(object o, string field)
-        {
-            for (Type t = o.GetType(); ; t = t.BaseType)
-            {
-                FieldInfo fi = t.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-                if (fi != null)
-                    return (T)fi.GetValue(o);
-            }
-        }
-
-        static void Click(object form, string button)
-        {
-            Get<Button>(form, button).PerformClick();
-        }
-
-        /// <summary>Answers a Mono file dialog (open or save) as the user does: types the path, clicks Открыть/Сохранить</summary>
-        static bool AnswerFile(Form f, string path)
-        {
-            FieldInfo owner = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic).GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
-            if (!owner.DeclaringType.IsInstanceOfType(f) || !(owner.GetValue(f) is FileDialog))
-                return false;
-            FileDialog d = (FileDialog)owner.GetValue(f);
-            Get<ComboBox>(d, "fileNameComboBox").Text = path;
-            Click(d, "openSaveButton");
-            return true;
-        }
-
         static int Count(TestDb db, string sql)
         {
             return Convert.ToInt32(db.Scalar(sql));

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
@@ -14,10 +15,7 @@ namespace RR.Tests
     {
         const BindingFlags All = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
-        static FieldInfo Field(Type t, string name) { return t == null ? null : t.GetField(name, All) ?? Field(t.BaseType, name); }
-        static T Get<T>(object o, string name) { return (T)Field(o.GetType(), name).GetValue(o); }
         static void Call(object o, string name) { o.GetType().GetMethod(name, All, null, Type.EmptyTypes, null).Invoke(o, null); }
-        static void Click(object o, string button) { Get<Button>(o, button).PerformClick(); }
         static void Combo(object o, string combo, string text) { ComboBox c = Get<ComboBox>(o, combo); c.SelectedIndex = c.FindStringExact(text); }
         static void Sums(Form f, string part, params string[] s)
         {
@@ -70,9 +68,8 @@ namespace RR.Tests
             List<string> messages = Ui.Run(action, f =>
             {
                 if (f is Frm_Spr) return Pick(f);
-                FileDialog fd = Field(f.GetType(), "owner")?.GetValue(f) as FileDialog;   // SaveFileDialog (Mono's dialog form): type the path, press Save
-                if (fd != null)
-                    return Later(f, () => { Get<ComboBox>(fd, "fileNameComboBox").Text = Path.Combine(db.Folder, "out.xml"); Get<Button>(fd, "openSaveButton").PerformClick(); });
+                if (AnswerFile(f, Path.Combine(db.Folder, "out.xml")))
+                    return true;
                 return Ui.MessageText(f) == null && script != null && script(f);
             });
             if (failure != null) throw failure;

@@ -2,17 +2,13 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
     /// <summary>The start: the database through the stand-in, the login dialog, and the Jet behaviours the sources rely on</summary>
     public class StartTests
     {
-        static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
-
         [Fact]
         public void LoginDialog_RefusesWrongPassword_AcceptsSeededLogin()
         {

@@ -26,6 +26,35 @@ namespace RR.Tests
             t.Start();
         }
 
+        /// <summary>A field of a form or control, private ones too, looked up through its base types</summary>
+        public static T Get<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (fi != null)
+                    return (T)fi.GetValue(o);
+            }
+            throw new MissingFieldException(o.GetType().Name, name);
+        }
+
+        public static void Click(object o, string button)
+        {
+            Get<Button>(o, button).PerformClick();
+        }
+
+        /// <summary>Answers a Mono file dialog (open or save) as the user does: types the path, clicks Открыть/Сохранить; false for other forms</summary>
+        public static bool AnswerFile(Form f, string path)
+        {
+            FieldInfo owner = typeof(CommonDialog).GetNestedType("DialogForm", BindingFlags.NonPublic).GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (!owner.DeclaringType.IsInstanceOfType(f) || !(owner.GetValue(f) is FileDialog))
+                return false;
+            FileDialog d = (FileDialog)owner.GetValue(f);
+            Get<ComboBox>(d, "fileNameComboBox").Text = path;
+            Click(d, "openSaveButton");
+            return true;
+        }
+
         /// <summary>Text of a message box form, null for other forms</summary>
         public static string MessageText(Form f)
         {

@@ -3,19 +3,13 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
+using static RR.Tests.Ui;
 
 namespace RR.Tests
 {
     /// <summary>Справочник сотрудников (R01SprDolg): должности, сотрудники и вход в программу через ClUser</summary>
     public class UserTests
     {
-        static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        static void Click(Form form, string button) { Get<Button>(form, button).PerformClick(); }
-
         static void Set(Form form, string field, string text) { Get<Control>(form, field).Text = text; }
 
         /// <summary>Выбор строки списка по тексту первой колонки</summary>
