@@ -222,7 +222,7 @@ namespace RR.Tests
                 string[] l = File.ReadAllLines(file, Encoding.Default);
                 string d = DateTime.Today.ToString("dd.MM.yyyy");
                 Assert.Equal(7, l.Length);
-                Assert.StartsWith("FK|TXAP090101|ГРС_РР|", l[0]);
+                Assert.Equal("FK|TXAP090101|ГРС_РР|1.0.0.0||", l[0]);
                 Assert.Equal("FROM|||1|00092|Министерство финансов Российской Федерации|", l[1]);
                 Assert.Equal("TO|9500|ФК|1|||", l[2]);
                 Assert.StartsWith("AP||||||092|Министерство финансов Российской Федерации|03921000001|9500|ФК|Федеральный бюджет|", l[3]);
