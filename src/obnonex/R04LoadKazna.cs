@@ -192,6 +192,7 @@ namespace RR
             btnClose.Enabled = false;
 
             GSprav._PUTH = _PathLoad;
+            Pb.Value = 0;   // при отказе (_ERROR = -1) ReadBP/ReadTF/ReadVE не сбрасывают полосу
             string LName = "";
             switch (_Kind)
             {

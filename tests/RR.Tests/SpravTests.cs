@@ -215,6 +215,40 @@ namespace RR.Tests
             }
         }
 
+        [Fact]
+        public void TreasuryFile_RefusedThenGoodInTheSameWindow_GoodOneLoaded()
+        {
+            using (var db = new TestDb())
+            {
+                SeedGlava(db, "092");
+                Func<string, string> verl = code => { string[] w = Enumerable.Repeat("", 20).ToArray(); w[0] = "VERL"; w[2] = code; w[3] = "Учреждение " + code; w[4] = code; w[7] = "00092"; w[18] = "15.03.2020"; return Line(w); };
+                string bad = Write(db.Folder, "DUP.VE1", Line("TO", "1", "00092"), verl("00112"), verl("00112"));
+                string good = Write(db.Folder, "GOOD.VE1", Line("TO", "1", "00092"), verl("00113"));
+                R04LoadKazna f = null;
+                string[] refused = null, loaded = null;
+                Ui.Run(() =>
+                {
+                    f = new R04LoadKazna();
+                    f.Show();
+                    Click(f, "btnOpen");
+                    Click(f, "btnLoad");
+                    refused = Get<TextBox>(f, "TbError").Lines;
+                }, d => AnswerFile(d, bad));
+                Ui.Run(() =>
+                {
+                    using (f)
+                    {
+                        Click(f, "btnOpen");
+                        Click(f, "btnLoad");
+                        loaded = Get<TextBox>(f, "TbError").Lines.Where(l => l != "").ToArray();
+                    }
+                }, d => AnswerFile(d, good));
+                Assert.Contains("Справочник VE не загружен!", refused);
+                Assert.Equal("Справочник VE обработан. Загружено - 1 записей", loaded.Last());
+                Assert.Equal("Учреждение 00113", db.Scalar("SELECT F_NAME_BP FROM SPR_BP WHERE CODE_BP = '00113' AND SIGN_DELETE = 'W'"));
+            }
+        }
+
         static string[] Accounts(TestDb db)
         {
             return ((string)db.Scalar("SELECT group_concat(R, ',') FROM (SELECT A.NUM_ACCOUNT || ' ' || B.CODE_BP || ' ' || T.CODE_TOFK || ' ' || A.SIGN_DELETE AS R FROM (SPR_ACCOUNT A INNER JOIN SPR_BP B ON A.ID_BP = B.ID_BP) INNER JOIN SPR_TOFK T ON A.ID_TOFK = T.ID_TOFK ORDER BY A.NUM_ACCOUNT)")).Split(',');
