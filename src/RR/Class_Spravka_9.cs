@@ -657,7 +657,7 @@ namespace RR
             Report _Rep = new Report();
 
             
-            Read(false);
+            if (!Read(true)) return;
 
             Int32 _adat = 0;
 

@@ -496,7 +496,7 @@ namespace RR
         #region печать справки
         public void Print()
         {
-            Read(false);
+            if (!Read(true)) return;
             int _table = 0;
             string _query = "";
             DataTable _tba = new DataTable("BA");

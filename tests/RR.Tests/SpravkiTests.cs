@@ -340,6 +340,49 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
             }
         }
 
+        // Печать of the certificate with ID 1 from the list of type 5 or 9; the messages shown
+        List<string> Print(TestDb db, int type)
+        {
+            return Run(db, () =>
+            {
+                Frm_ListSpravki list = new Frm_ListSpravki();
+                list.LoadForm(type, new ToolStripStatusLabel());
+                Select(list, 1);
+                Click(list, "btnPrint");
+                list.Close();
+            }, null);
+        }
+
+        [Fact]
+        public void Print_DraftLockedByAnotherIsRefused_OwnPrintLeavesNoLock()
+        {
+            using (TestDb db = new TestDb())
+            {
+                Seed(db);
+                Draft5(false);
+                Draft9();
+                List<FastReport.Report> reports = new List<FastReport.Report>();
+                FastReport.Report.ShowHandler = r => reports.Add(r);
+                try
+                {
+                    foreach (int type in new[] { 5, 9 })
+                    {
+                        string lockOf = "select ifnull(ID_USER_LOCK, 0) from SPRAVKA_" + type + "_INFO where ID_SPRAVKA = 1";
+                        db.Exec("update SPRAVKA_" + type + "_INFO set ID_USER_LOCK = 2");
+                        Assert.Equal(new[] { "Документ заблокирован пользователем - Петров П.П." }, Print(db, type));
+                        Assert.Empty(reports);
+                        Assert.Equal(2L, Convert.ToInt64(db.Scalar(lockOf)));
+                        db.Exec("update SPRAVKA_" + type + "_INFO set ID_USER_LOCK = NULL");
+                        Assert.Empty(Print(db, type));
+                        Assert.Single(reports);
+                        Assert.Equal(0L, Convert.ToInt64(db.Scalar(lockOf)));
+                        reports.Clear();
+                    }
+                }
+                finally { FastReport.Report.ShowHandler = null; }
+            }
+        }
+
         [Fact]
         public void Print_Spravka5_And_9_GiveTheTemplateRowsAndParameters()
         {
@@ -352,17 +395,8 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
                 FastReport.Report.ShowHandler = r => reports.Add(r);
                 try
                 {
-                    Run(db, () =>
-                    {
-                        foreach (int type in new[] { 5, 9 })
-                        {
-                            Frm_ListSpravki list = new Frm_ListSpravki();
-                            list.LoadForm(type, new ToolStripStatusLabel());
-                            Select(list, 1);
-                            Click(list, "btnPrint");
-                            list.Close();
-                        }
-                    }, null);
+                    Print(db, 5);
+                    Print(db, 9);
                 }
                 finally { FastReport.Report.ShowHandler = null; }
                 Assert.Equal(new[] { "REP_SPR_5_BA_LBO.frx", "REP_SPR_9_BA_LBO.frx" }, reports.Select(r => Path.GetFileName(r.FileName)));
