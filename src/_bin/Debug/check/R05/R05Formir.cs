@@ -493,32 +493,40 @@ namespace RR
             }
             else
             {
-                string SQL = " ";
-                string Strw = " ";
-                SQL = " SELECT Fio_Ruc";
-                SQL = SQL + " FROM Nva_rr_Grs ";
-                using (OleDbCommand Com = new OleDbCommand(SQL, FStart.Gds._OleCon2007))
+                FillRuc(this.dtRuc, this.cbRuc);
+            }
+        }
+
+        /// <summary>
+        /// Список руководителей (сотрудники с должностями), выбран последний руководитель из Nva_rr_Grs
+        /// </summary>
+        public static void FillRuc(DataTable dtRuc, ComboBox cbRuc)
+        {
+            string SQL = " ";
+            string Strw = " ";
+            SQL = " SELECT Fio_Ruc";
+            SQL = SQL + " FROM Nva_rr_Grs ";
+            using (OleDbCommand Com = new OleDbCommand(SQL, FStart.Gds._OleCon2007))
+            {
+                OleDbDataReader Read = Com.ExecuteReader();
+                while (Read.Read())
                 {
-                    OleDbDataReader Read = Com.ExecuteReader();
-                    while (Read.Read())
-                    {
-                        Strw = Read["Fio_Ruc"].ToString().Trim();
-                    }
-                    Read.Close();
+                    Strw = Read["Fio_Ruc"].ToString().Trim();
                 }
-                SQL = " SELECT A.Fio,";
-                SQL = SQL + " A.Num_Phone,B.Name_Post ";
-                SQL = SQL + " FROM spr_user A, Spr_post B ";
-                SQL = SQL + " Where A.Id_post = B.Id_post ";
-                SQL = SQL + " Order by A.Fio ";
-                using (OleDbDataAdapter da = new OleDbDataAdapter(SQL, FStart.Gds._OleCon2007))
-                {
-                    da.Fill(this.dtRuc);
-                    this.cbRuc.DataSource = this.dtRuc;
-                    this.cbRuc.DisplayMember = "Fio";
-                    this.cbRuc.ValueMember = "Name_Post";
-                    this.cbRuc.Text = Strw;
-                }
+                Read.Close();
+            }
+            SQL = " SELECT A.Fio,";
+            SQL = SQL + " A.Num_Phone,B.Name_Post ";
+            SQL = SQL + " FROM spr_user A, Spr_post B ";
+            SQL = SQL + " Where A.Id_post = B.Id_post ";
+            SQL = SQL + " Order by A.Fio ";
+            using (OleDbDataAdapter da = new OleDbDataAdapter(SQL, FStart.Gds._OleCon2007))
+            {
+                da.Fill(dtRuc);
+                cbRuc.DataSource = dtRuc;
+                cbRuc.DisplayMember = "Fio";
+                cbRuc.ValueMember = "Name_Post";
+                cbRuc.Text = Strw;
             }
         }
 

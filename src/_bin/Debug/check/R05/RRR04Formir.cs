@@ -211,29 +211,7 @@ namespace RR
             }
 
             // Руководитель: список сотрудников, последний выбранный - из Nva_rr_Grs
-            string Strw = " ";
-            string SQL = " SELECT Fio_Ruc FROM Nva_rr_Grs ";
-            using (OleDbCommand Com = new OleDbCommand(SQL, FStart.Gds._OleCon2007))
-            {
-                OleDbDataReader Read = Com.ExecuteReader();
-                while (Read.Read())
-                {
-                    Strw = Read["Fio_Ruc"].ToString().Trim();
-                }
-                Read.Close();
-            }
-            SQL = " SELECT A.Fio, A.Num_Phone, B.Name_Post ";
-            SQL = SQL + " FROM spr_user A, Spr_post B ";
-            SQL = SQL + " Where A.Id_post = B.Id_post ";
-            SQL = SQL + " Order by A.Fio ";
-            using (OleDbDataAdapter da = new OleDbDataAdapter(SQL, FStart.Gds._OleCon2007))
-            {
-                da.Fill(this.dtRuc);
-                this.cbRuc.DataSource = this.dtRuc;
-                this.cbRuc.DisplayMember = "Fio";
-                this.cbRuc.ValueMember = "Name_Post";
-                this.cbRuc.Text = Strw;
-            }
+            R05Formir.FillRuc(this.dtRuc, this.cbRuc);
         }
 
         private void btnForm_Click(object sender, EventArgs e)
