@@ -269,9 +269,13 @@ namespace RR
 
                 if (txtQuestion.Tag != null)
                     Spravka_5.CurrentSpravka.CODE_QUESTION = ((Class_QUESTION)txtQuestion.Tag).CODE_QUESTION;
+                else
+                    Spravka_5.CurrentSpravka.CODE_QUESTION = null;
 
                 if (txtDopInfo.Tag != null)
                     Spravka_5.CurrentSpravka.CODE_DOP_INFO = ((Class_DOP_INFO)txtDopInfo.Tag).CODE_DOP_INFO;
+                else
+                    Spravka_5.CurrentSpravka.CODE_DOP_INFO = null;
 
                 #region Строки раздела I
                 if (listViewBA.Items.Count > 0)
@@ -280,6 +284,8 @@ namespace RR
                     foreach (ListViewItem itemBA in listViewBA.Items)
                         Spravka_5.CurrentSpravka.ListDataBA.Add((Class_Spravka_Data_R)itemBA.Tag);
                 }
+                else
+                    Spravka_5.CurrentSpravka.ListDataBA = null;
 
                 #region Строки раздела II
                 if (listViewLBO.Items.Count > 0)
@@ -288,6 +294,8 @@ namespace RR
                     foreach (ListViewItem itemLBO in listViewLBO.Items)
                         Spravka_5.CurrentSpravka.ListDataLBO.Add((Class_Spravka_Data_R)itemLBO.Tag);
                 }
+                else
+                    Spravka_5.CurrentSpravka.ListDataLBO = null;
                 #endregion
 
                 #region Строки раздела III
@@ -297,6 +305,8 @@ namespace RR
                     foreach (ListViewItem itemIST  in listViewIST.Items)
                         Spravka_5.CurrentSpravka.ListDataIST.Add((Class_Spravka_Data_IST)itemIST.Tag);
                 }
+                else
+                    Spravka_5.CurrentSpravka.ListDataIST = null;
                 #endregion
 
                 #endregion
