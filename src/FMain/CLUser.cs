@@ -383,6 +383,7 @@ namespace RR
                   else
                   {
                       _Code_return = -1;//Выход если не нашли
+                      reader.Close();
                       return;
                   }
             }
