@@ -70,7 +70,7 @@ namespace RR
                     string ltstrfilein = D.Name;
                     string prg = _CurPath + @"\rar.exe";
                     string p1_ = " e -y " + "\"" + _PathLoad + @"\" + ltstrfilein + "\"" + " " + "\"" + _PathLoad + "\"";
-                    System.Diagnostics.Process.Start(prg, p1_);
+                    using (System.Diagnostics.Process pr = System.Diagnostics.Process.Start(prg, p1_)) { pr.WaitForExit(); }
                     F = null;
                     btnLoad.Enabled = true;
                 }
@@ -375,7 +375,7 @@ namespace RR
                     }
                     rrdr.Close();
                 }
-                else GSprav._CODE_GLAVA_MAIN = "XXXXX";
+                else { GSprav._CODE_GLAVA_MAIN = "XXXXX"; rrdr.Close(); }
             }
         }
         private void SpravControl(string Lname)
