@@ -68,6 +68,7 @@ namespace RR
                             else
                             {
                                 _Error = 0;
+                                myReaderY.Close();
                                 return;
                             }
 
