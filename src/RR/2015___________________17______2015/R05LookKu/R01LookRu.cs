@@ -695,7 +695,7 @@ namespace RR
             System.IO.FileInfo FileInfo1 = new System.IO.FileInfo(openD.FileName);
             GOutText._PUTHFILE = FileInfo1.Directory + @"\" + GOutText._FILE_NAME;
 
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(GOutText._PUTHFILE, true, System.Text.Encoding.Default);
+            System.IO.StreamWriter sw = new System.IO.StreamWriter(GOutText._PUTHFILE, false, System.Text.Encoding.Default);
 
             GOutText._FK = "FK|" + "TXAP090101|" + "ГРС_РР|" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Trim() + "||";
             sw.WriteLine(GOutText._FK);
