@@ -624,7 +624,7 @@ namespace RR
                 this.lvRRR.Focus();
                 this.lvRRR.Select();
                 lvRRR.Items[0].Selected = false;
-                lvRRR.Items[i].Selected = true;
+                lvRRR.Items[Math.Min(i, lvRRR.Items.Count - 1)].Selected = true;
             }
         }
 
@@ -1104,7 +1104,7 @@ namespace RR
                 System.IO.FileInfo FileInfo1 = new System.IO.FileInfo(openD.FileName);
                 GOutText._PUTHFILE = FileInfo1.Directory + @"\" + GOutText._FILE_NAME;
 
-                System.IO.StreamWriter sw = new System.IO.StreamWriter(GOutText._PUTHFILE, true, System.Text.Encoding.Default);
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(GOutText._PUTHFILE, false, System.Text.Encoding.Default);
 
 
                 GOutText._FK = "FK|" + "TXAP090101|" + "ГРС_РР|" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Trim() + "||";
@@ -1171,8 +1171,11 @@ namespace RR
 
                 this.lvRRR.Focus();
                 this.lvRRR.Select();
-                lvRRR.Items[0].Selected = false;
-                lvRRR.Items[index1].Selected = true;
+                if (lvRRR.Items.Count > 0)
+                {
+                    lvRRR.Items[0].Selected = false;
+                    lvRRR.Items[Math.Min(index1, lvRRR.Items.Count - 1)].Selected = true;
+                }
             }
         }
 
