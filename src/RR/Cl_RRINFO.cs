@@ -1339,6 +1339,8 @@ namespace RR
                         _CODE_VID = ardr["vr"].ToString();
                         _CODE_KOSGU = ardr["k"].ToString();
                     }
+                    if (_Code_return != 0)   // строка с ошибкой: следующие строки не должны сбросить код
+                        break;
                 }
                 ardr.Close();
             }
@@ -1555,6 +1557,8 @@ namespace RR
                         _CODE_VID = ardr["vr"].ToString();
                         _CODE_KOSGU = ardr["k"].ToString();
                     }
+                    if (_Code_return != 0)   // строка с ошибкой: следующие строки не должны сбросить код
+                        break;
                 }
                 ardr.Close();
             }
