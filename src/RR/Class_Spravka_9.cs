@@ -1171,6 +1171,7 @@ namespace RR
 				 MessageBox.Show("Документ заблокирован пользователем - " + _OleDr["Fio"].ToString(), "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Error);
                  _ret = true;
             }
+            _OleDr.Close();
             return _ret;
         }
 
