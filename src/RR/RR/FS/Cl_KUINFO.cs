@@ -142,6 +142,7 @@ namespace RR
                         _POST_EXECUTOR = poRead["post_executor"].ToString();
                         _PHONE_EXECUTOR = poRead["phone_executor"].ToString();
                         _FIO_CHIEF = poRead["fio_chief"].ToString();
+                        _POST_CHIEF = poRead["post_chief"].ToString();
                         _FIO_MAIN_CHIEF = poRead["fio_main_chief"].ToString();
                         _POST_MAIN_CHIEF = poRead["post_main_chief"].ToString();
 
