@@ -428,6 +428,11 @@ namespace RR
                 return;
             }
 
+            // Документ открыт другим пользователем
+            FStart.Gds.LookLockKU();
+            if (FStart.Gds._Code_return == -1)
+                return;
+
             DialogResult Result = MessageBox.Show("Удалить кассовое уведомление № " + GKUINFO._NOM_KU + "?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             if (Result != DialogResult.Yes)
                 return;
