@@ -436,7 +436,7 @@ namespace RR
             if (LprLock == 1)
             {
                 lsql = lsql + " Set ID_USER_LOCK = ? , ";
-                lsql = lsql + " Date_Lock = '" + DateTime.Now.ToString() + "'";
+                lsql = lsql + " Date_Lock = '" + DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture) + "'";
             }
 
             lsql = lsql + "  Where ID_RR = ?";
