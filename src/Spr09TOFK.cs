@@ -328,7 +328,7 @@ namespace RR
 
                 case 4://дата ввода
                     var Lvar5 = new List<ListViewItem>();
-                    Lvar5 = LvTofk.Items.Cast<ListViewItem>().OrderBy(srt => srt.SubItems[4].Text)
+                    Lvar5 = LvTofk.Items.Cast<ListViewItem>().OrderBy(srt => DateTime.ParseExact(srt.SubItems[4].Text, "dd.MM.yyyy", System.Globalization.CultureInfo.InvariantCulture))
                                                       .ToList();
                     LvTofk.Items.Clear();
                     foreach (var El in Lvar5)
