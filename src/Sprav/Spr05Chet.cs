@@ -507,6 +507,11 @@ namespace RR {
                         mTofk.Select();
                         return;
                     }
+                    if (lvBp.SelectedItems.Count == 0) {
+                        MessageBox.Show("Не выбран код бюджетополучателя", "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        lvBp.Select();
+                        return;
+                    }
                     ADD_Chet();
 
                     if (LvChet.Items.Count > 0) 
