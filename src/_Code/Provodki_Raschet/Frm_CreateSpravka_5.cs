@@ -586,7 +586,7 @@ namespace RR
                     if (_rzPr == ((Class_Spravka_Data_R)listViewBA.Items[i].Tag).CODE_RAZDEL &&
                     _cs == ((Class_Spravka_Data_R)listViewBA.Items[i].Tag).CODE_STATIA &&
                     _vr == ((Class_Spravka_Data_R)listViewBA.Items[i].Tag).CODE_VID &&
-                    _kosgu != "LBO")
+                    ((Class_Spravka_Data_R)listViewBA.Items[i].Tag).CODE_KOSGU != "LBO")
                     {
                         ret = i;
                         break;
