@@ -1006,6 +1006,8 @@ namespace RR
                         Spravka_9.CurrentSpravka.ListDataBA.Add((Class_Spravka_Data_R)li.Tag);
                     }
                 }
+                else
+                    Spravka_9.CurrentSpravka.ListDataBA = new List<Class_Spravka_Data_R>();
                 if (listViewLBO.Items.Count > 0)
                 {
                     Spravka_9.CurrentSpravka.ListDataLBO = new List<Class_Spravka_Data_R>();
@@ -1014,6 +1016,8 @@ namespace RR
                         Spravka_9.CurrentSpravka.ListDataLBO.Add((Class_Spravka_Data_R)li.Tag);
                     }
                 }
+                else
+                    Spravka_9.CurrentSpravka.ListDataLBO = new List<Class_Spravka_Data_R>();
                 Spravka_9.CurrentSpravka.BA_ITOGO_YEAR1 = decimal.Parse(txtSummBA1_itogo.Text);
                 Spravka_9.CurrentSpravka.BA_ITOGO_YEAR2 = decimal.Parse(txtSummBA2_itogo.Text);
                 Spravka_9.CurrentSpravka.BA_ITOGO_YEAR3 = decimal.Parse(txtSummBA3_itogo.Text);
@@ -1924,8 +1928,8 @@ namespace RR
                     txtSummBA1.Focus();
                     return;
             }
-            string findString = cmbBK_BA.Text.Substring(0, cmbBK_BA.SelectionStart) + e.KeyChar;
-            int foundIndex = cmbBK_BA.FindString(findString);
+            string findString = cmbBK_LBO.Text.Substring(0, cmbBK_LBO.SelectionStart) + e.KeyChar;
+            int foundIndex = cmbBK_LBO.FindString(findString);
             if (foundIndex != -1)
             {
                 cmbBK_LBO.SelectedIndex = foundIndex;
