@@ -366,11 +366,11 @@ namespace RR
             else
             {
                 r.Close();
-                _query = "SELECT MAX(ID_SPRAVKA) as ID_SPR FROM SPRAVKA_5_INFO";
+                _query = "SELECT @@IDENTITY as ID_SPR";
                 ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
                 r = ocmd.ExecuteReader();
                 if (r.Read())
-                    ID_SPRAVKA = (int)r["ID_SPR"];
+                    ID_SPRAVKA = Convert.ToInt32(r["ID_SPR"]);
                 else ID_SPRAVKA = -1;
                 r.Close();
                 return true;
@@ -423,10 +423,12 @@ namespace RR
         private bool InsertRows()
         {
             bool RES = false;
+            OleDbTransaction _tr = null;
             try
             {
+                _tr = FStart.Gds._OleCon2007.BeginTransaction();
                 string _query = "DELETE FROM SPRAVKA_5_ROW_BA WHERE ID_SPRAVKA = " + ID_SPRAVKA;
-                OleDbCommand ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                OleDbCommand ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                 ocmd.ExecuteNonQuery();
                 if (ListDataBA != null && ListDataBA.Count > 0)
                     foreach (Class_Spravka_Data_R _r in ListDataBA)
@@ -435,7 +437,7 @@ namespace RR
                             "(ID_SPRAVKA, CODE_GLAVA, CODE_RAZDEL, CODE_PODRAZDEL, CODE_STATIA, CODE_VID, CODE_KOSGU, SUM_YEAR1, SUM_YEAR2, SUM_YEAR3, COMMENT) " +
                         "VALUES " +
                             "(" + ID_SPRAVKA + ",?,?,?,?,?,?," + _r.SUM_YEAR1.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR2.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR3.ToString().Replace(",", ".") + @",?)";
-                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                         AddText(ocmd, _r.CODE_GLAVA);
                         AddText(ocmd, _r.CODE_RAZDEL.Substring(0, 2));
                         AddText(ocmd, _r.CODE_RAZDEL.Substring(2, 2));
@@ -447,7 +449,7 @@ namespace RR
                     }
 
                 _query = "DELETE FROM SPRAVKA_5_ROW_LBO WHERE ID_SPRAVKA = " + ID_SPRAVKA;
-                ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                 ocmd.ExecuteNonQuery();
                 if (ListDataLBO != null && ListDataLBO.Count > 0)
                     foreach (Class_Spravka_Data_R _r in ListDataLBO)
@@ -456,7 +458,7 @@ namespace RR
                             "(ID_SPRAVKA, CODE_GLAVA, CODE_RAZDEL, CODE_PODRAZDEL, CODE_STATIA, CODE_VID, CODE_KOSGU, SUM_YEAR1, SUM_YEAR2, SUM_YEAR3, COMMENT) " +
                         "VALUES " +
                             "(" + ID_SPRAVKA + ",?,?,?,?,?,?," + _r.SUM_YEAR1.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR2.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR3.ToString().Replace(",", ".") + @",?)";
-                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                         AddText(ocmd, _r.CODE_GLAVA);
                         AddText(ocmd, _r.CODE_RAZDEL.Substring(0, 2));
                         AddText(ocmd, _r.CODE_RAZDEL.Substring(2, 2));
@@ -468,7 +470,7 @@ namespace RR
                     }
 
                 _query = "DELETE FROM SPRAVKA_5_ROW_IST WHERE ID_SPRAVKA = " + ID_SPRAVKA;
-                ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                 ocmd.ExecuteNonQuery();
                 if (ListDataIST != null && ListDataIST.Count > 0)
                     foreach (Class_Spravka_Data_IST _r in ListDataIST)
@@ -477,17 +479,19 @@ namespace RR
                             "(ID_SPRAVKA, CODE_GLAVA, CODE_IST, SUM_YEAR1, SUM_YEAR2, SUM_YEAR3, COMMENT) " +
                         "VALUES " +
                             "(" + ID_SPRAVKA + ",?,?, " + _r.SUM_YEAR1.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR2.ToString().Replace(",", ".") + @"," + _r.SUM_YEAR3.ToString().Replace(",", ".") + @",?)";
-                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
+                        ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007, _tr);
                         AddText(ocmd, _r.CODE_GLAVA);
                         AddText(ocmd, _r.CODE_IST);
                         AddText(ocmd, _r.COMMENT);
                         ocmd.ExecuteNonQuery();
                     }
 
+                _tr.Commit();
                 RES = true;
             }
             catch
             {
+                if (_tr != null) _tr.Rollback();
                 RES = false;
             }
             return RES;
@@ -1218,6 +1222,7 @@ namespace RR
                 MessageBox.Show("Документ заблокирован пользователем - " + r["Fio"].ToString(), "Внимание!", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 _l = true;
             }
+            r.Close();
             return _l;
         }
         // _lock = 1 запись залочена

@@ -67,6 +67,10 @@ namespace System.Data.OleDb
                 // (SQLite would add the values as numbers: '0102'+' '+'1234567' = 1234669).
                 if (t[i].K == T.Op && t[i].S == "+" && (IsText(t, Prev(t, i), table, schema) || IsText(t, LastOfName(t, Next(t, i)), table, schema)))
                     t[i].S = "||";
+
+                // Rule 6: @@IDENTITY (the last autonumber given on this connection) -> last_insert_rowid()
+                if (t[i].Is("IDENTITY") && i >= 2 && t[i - 1].S == "@" && t[i - 2].S == "@")
+                { t[i - 2].S = ""; t[i - 1].S = ""; t[i].S = "last_insert_rowid()"; }
             }
 
             // Rule 5: a '?' or a string literal written to a date or money column (INSERT column list,

@@ -9,12 +9,19 @@ namespace System.Data.OleDb
     {
         private readonly string _text;
         private readonly OleDbConnection _connection;
+        private readonly OleDbTransaction _transaction;
         private readonly OleDbParameterCollection _parameters = new OleDbParameterCollection();
 
         public OleDbCommand(string commandText, OleDbConnection connection)
         {
             _text = commandText;
             _connection = connection;
+        }
+
+        public OleDbCommand(string commandText, OleDbConnection connection, OleDbTransaction transaction)
+            : this(commandText, connection)
+        {
+            _transaction = transaction;
         }
 
         public OleDbParameterCollection Parameters { get { return _parameters; } }
@@ -44,6 +51,7 @@ namespace System.Data.OleDb
                 throw new InvalidOperationException("ExecuteReader requires an open and available Connection.");
             JetStatement st = JetSql.Translate(_text, _connection.Schema);
             var c = new SqliteCommand(st.Sql, _connection.Inner);
+            if (_transaction != null) c.Transaction = _transaction.Inner;
             // Positional binding in Add order; parameters past the last '?' are ignored, as Jet does.
             // Each value is converted by its OleDbType, then by the column it goes to (dates, money).
             for (int i = 0; i < st.ParamKinds.Count && i < _parameters.Items.Count; i++)

@@ -67,6 +67,12 @@ namespace System.Data.OleDb
 
         public void Dispose() { Close(); }
 
+        public OleDbTransaction BeginTransaction()
+        {
+            if (Inner == null) throw new InvalidOperationException("The connection is not open.");
+            return new OleDbTransaction(Inner.BeginTransaction());
+        }
+
         // "Data Source" from the Jet connection string; the sources write spaces around '='.
         private static string DataSource(string cs)
         {
