@@ -603,7 +603,7 @@ namespace RR
             Ppb.Value += 1; Ppb.Refresh();
             SelectTOFK9500();
             Ppb.Value += 1; Ppb.Refresh();
-            UpdateGlava();
+            if (_Return != -1) UpdateGlava();
             Ppb.Value = 0; Ppb.Refresh();
         }
 
