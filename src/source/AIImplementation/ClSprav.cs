@@ -112,6 +112,7 @@ namespace RR
                     if (_string.IndexOf('|') == -1) { continue; }                                            
                     String[] _mas = _string.Split('|');
 
+                    if (_mas.Length < 4) { continue; }
                     _OlebCommand.Parameters["?o"].Value = _mas[0];
                     if (_mas[1] == "")
                         _OlebCommand.Parameters["?a"].Value = " ";
@@ -156,7 +157,7 @@ namespace RR
                 {
                     _string = sr.ReadLine();                    
                     String[] _mas = _string.Split('|');
-                    if (_string.IndexOf('|') == -1) { continue; }
+                    if (_mas.Length < 3) { continue; }
 
                     if (_mas[1] == "")
                         _OlebCommand0.Parameters["?a"].Value = " ";
