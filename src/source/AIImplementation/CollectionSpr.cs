@@ -108,6 +108,10 @@ namespace RR
             _OlebCommand = new OleDbCommand(_String, FStart.Gds._OleCon2007);
             _OlebCommand.Parameters.AddWithValue("?u", FStart.GUser._Id_user);
             _OlebCommand.ExecuteNonQuery();
+            _String = " UPdate SPRAVKA_14_INFO  Set ID_USER_LOCK = NULL,  DATE_LOCK = Null   Where ID_USER_LOCK = ?";
+            _OlebCommand = new OleDbCommand(_String, FStart.Gds._OleCon2007);
+            _OlebCommand.Parameters.AddWithValue("?u", FStart.GUser._Id_user);
+            _OlebCommand.ExecuteNonQuery();
 
             ListVidIzm = new List<Class_VidIzm>();
             ListVidIzm.Clear();
