@@ -441,10 +441,10 @@ namespace RR
             else
             {
                 _OleDr.Close();
-                _str = "SELECT MAX(ID_SPRAVKA) as ID_SPR FROM SPRAVKA_9_INFO";
+                _str = "SELECT @@IDENTITY as ID_SPR";
                 _OleDb = new OleDbCommand(_str, FStart.Gds._OleCon2007);
                 _OleDr = _OleDb.ExecuteReader();
-                if (_OleDr.Read()) ID_SPRAVKA = (Int32)_OleDr["ID_SPR"]; else ID_SPRAVKA = -1;
+                if (_OleDr.Read()) ID_SPRAVKA = Convert.ToInt32(_OleDr["ID_SPR"]); else ID_SPRAVKA = -1;
                 _OleDr.Close();
             }
             return true;
@@ -499,14 +499,15 @@ namespace RR
         private bool InsertRows()
         {
             Boolean _IsFind = false;
+            OleDbTransaction _tr = null;
             try
             {
-
+                _tr = FStart.Gds._OleCon2007.BeginTransaction();
 
                 //УДАЛЕНИЕ СТРОКИ БА
 
                 String STRSEL = "DELETE FROM SPRAVKA_9_ROW_BA WHERE ID_SPRAVKA = " + ID_SPRAVKA;
-                OleDbCommand _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007);
+                OleDbCommand _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007, _tr);
                 _OleDb.ExecuteNonQuery();
 
                 // Строки БА
@@ -530,7 +531,7 @@ namespace RR
                                   _dr.SUM_YEAR2.ToString().Replace(",", ".") + "," +
                                   _dr.SUM_YEAR3.ToString().Replace(",", ".") + "," +
                                   "?)";
-                        _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007);   
+                        _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007, _tr);   
                         AddParam(_OleDb, _dr.CODE_GLAVA);
                         AddParam(_OleDb, _razdel);
                         AddParam(_OleDb, _podrazdel);
@@ -544,7 +545,7 @@ namespace RR
                 //УДАЛЕНИЕ СТРОКИ ЛБО
 
                 STRSEL = "DELETE FROM SPRAVKA_9_ROW_LBO WHERE ID_SPRAVKA = " + ID_SPRAVKA;
-                _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007);
+                _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007, _tr);
                 _OleDb.ExecuteNonQuery();
                 // Строки ЛБО
                 if (ListDataLBO != null && ListDataLBO.Count > 0)
@@ -567,7 +568,7 @@ namespace RR
                                   _dr.SUM_YEAR2.ToString().Replace(",", ".") + "," +
                                   _dr.SUM_YEAR3.ToString().Replace(",", ".")+ "," +
                                   "?)";
-                        _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007);
+                        _OleDb = new OleDbCommand(STRSEL, FStart.Gds._OleCon2007, _tr);
                         AddParam(_OleDb, _dr.CODE_GLAVA);
                         AddParam(_OleDb, _razdel);
                         AddParam(_OleDb, _podrazdel);
@@ -578,10 +579,12 @@ namespace RR
                         _OleDb.ExecuteNonQuery();
                     }
                 }
+                _tr.Commit();
                 _IsFind = true;
             }
             catch
             {
+                if (_tr != null) _tr.Rollback();
                 _IsFind = false;
             }
             return _IsFind;
