@@ -523,7 +523,7 @@ namespace RR
                 acom.ExecuteNonQuery();
             }
 
-            Query = " Select Max(Id_RR) from RR_info";
+            Query = " Select @@IDENTITY";
             acom = new OleDbCommand(Query, FStart.Gds._OleCon2007);
             using (acom)
             {

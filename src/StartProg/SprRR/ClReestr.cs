@@ -70,7 +70,7 @@ namespace RR
             {
                 if (LOcom != null) ((IDisposable)LOcom).Dispose();
             }
-            LCommand = " Select Max(Id_RRR) from RRR_info";
+            LCommand = " Select @@IDENTITY";
             LOcom = new OleDbCommand(LCommand, FStart.Gds._OleCon2007);
             try
             {

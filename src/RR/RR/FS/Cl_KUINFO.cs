@@ -273,7 +273,7 @@ namespace RR
                 Cmd.ExecuteNonQuery();
             }
 
-            P_sql = " Select Max(Id_Ku) from Ku_info";
+            P_sql = " Select @@IDENTITY";
             using (var Cmd = new OleDbCommand(P_sql, FStart.Gds._OleCon2007))
             {
                 _ID_KU = Convert.ToInt32(Cmd.ExecuteScalar());
