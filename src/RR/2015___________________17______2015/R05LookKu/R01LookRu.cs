@@ -559,6 +559,11 @@ namespace RR
                 return;
             }
 
+            // Документ открыт другим пользователем
+            FStart.Gds.LookLockRR();
+            if (FStart.Gds._Code_return == -1)
+                return;
+
             DialogResult Result = MessageBox.Show("Удалить расходное расписание № " + GRRINFO._NUM_RR + "?", "Внимание!", MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
             if (Result == DialogResult.Yes)
             {
