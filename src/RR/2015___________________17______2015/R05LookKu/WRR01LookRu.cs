@@ -1277,7 +1277,7 @@ namespace RR
                 if (C0 == false)
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => srt.SubItems[2].Text).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => string.Concat(srt.SubItems[2].Text.Split('.').Reverse())).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1290,7 +1290,7 @@ namespace RR
                 else
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => srt.SubItems[2].Text).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => string.Concat(srt.SubItems[2].Text.Split('.').Reverse())).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1306,7 +1306,7 @@ namespace RR
                 if (C0 == false)
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => srt.SubItems[3].Text).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => string.Concat(srt.SubItems[3].Text.Split('.').Reverse())).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1319,7 +1319,7 @@ namespace RR
                 else
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => srt.SubItems[3].Text).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => string.Concat(srt.SubItems[3].Text.Split('.').Reverse())).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
