@@ -195,7 +195,7 @@ namespace RR.Tests
         }
 
         [Fact]
-        public void Edit_LockedByAnotherUser_Refused()
+        public void EditAndDelete_LockedByAnotherUser_Refused()
         {
             using (TestDb db = new TestDb())
             {
@@ -208,6 +208,7 @@ namespace RR.Tests
                     U02LookKu f = Open();
                     SelectKu(f, "1");
                     Click(f, "BtnEdit");
+                    Click(f, "BtnDelete");
                     f.Close();
                 }, d =>
                 {
@@ -218,8 +219,9 @@ namespace RR.Tests
                     return true;
                 });
                 Assert.False(opened);
-                Assert.Equal(new[] { "Документ заблокирован пользователем - Петров П.П." }, msgs);
+                Assert.Equal(new[] { "Документ заблокирован пользователем - Петров П.П.", "Документ заблокирован пользователем - Петров П.П." }, msgs);
                 Assert.Equal(2L, Convert.ToInt64(db.Scalar("SELECT ID_USER_LOCK FROM KU_INFO WHERE ID_KU = 1")));
+                Assert.Equal(1L, Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM KU_ROW_BA WHERE ID_KU = 1")));
             }
         }
 

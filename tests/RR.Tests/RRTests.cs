@@ -260,7 +260,7 @@ namespace RR.Tests
         }
 
         [Fact]
-        public void DeleteRemovesADraftWithItsRowsAndRefusesAFormedOne()
+        public void DeleteRemovesADraftWithItsRowsAndRefusesAFormedOrLockedOne()
         {
             using (var db = new TestDb())
             {
@@ -269,7 +269,9 @@ namespace RR.Tests
                 db.Exec("UPDATE RR_INFO SET ID_STATUS = 2");
                 Assert.Contains("Удалить можно только черновик расходного расписания!", Do(lst, "BtnDelete"));
                 Assert.Equal(1L, Convert.ToInt64(db.Scalar("SELECT COUNT(*) FROM RR_ROW_BA")));
-                db.Exec("UPDATE RR_INFO SET ID_STATUS = 1");
+                db.Exec("UPDATE RR_INFO SET ID_STATUS = 1, ID_USER_LOCK = 1");
+                Assert.Equal(new[] { "Документ заблокирован пользователем - Иванов И.И." }, Do(lst, "BtnDelete"));
+                db.Exec("UPDATE RR_INFO SET ID_USER_LOCK = 0");
                 Assert.Contains("Удалить расходное расписание № 1?", Do(lst, "BtnDelete"));
                 Assert.Equal(0L, Convert.ToInt64(db.Scalar("SELECT (SELECT COUNT(*) FROM RR_INFO)+(SELECT COUNT(*) FROM RR_ROW_BA)+(SELECT COUNT(*) FROM RR_ROW_LBO)")));
                 Assert.Empty(Lv(lst).Items);

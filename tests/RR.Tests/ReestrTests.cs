@@ -228,15 +228,17 @@ namespace RR.Tests
                 Select(f, ids);
                 Click(f, "btnOuttext");
                 f.Close();
-            }, d =>
-            {
-                if (Ui.MessageText(d) != null) return false;
-                // SaveFileDialog (в Mono - форма): предложенное программой имя файла - в папке теста, "Save"
-                ComboBox name = d.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox));
-                name.Text = Path.Combine(db.Folder, name.Text);
-                d.BeginInvoke((Action)(() => d.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick()));
-                return true;
-            });
+            }, d => SaveInFolder(db, d));
+        }
+
+        // SaveFileDialog (в Mono - форма): предложенное программой имя файла - в папке теста, "Save"
+        static bool SaveInFolder(TestDb db, Form d)
+        {
+            if (Ui.MessageText(d) != null) return false;
+            ComboBox name = d.Controls.OfType<ComboBox>().Last(c => c.GetType() == typeof(ComboBox));
+            name.Text = Path.Combine(db.Folder, name.Text);
+            d.BeginInvoke((Action)(() => d.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick()));
+            return true;
         }
 
         [Fact]
@@ -369,16 +371,21 @@ namespace RR.Tests
                 RRR(db, 1, 0);
                 int formed = RRR(db, 2, 0);
                 RRR(db, 4, 0);
-                List<string> ids = null;
+                List<string> ids = null, left = null;
                 Ui.Run(() =>
                 {
                     RRR01LookRu f = Open();
                     Get<CheckBox>(f, "checkBox2").Checked = true;
                     ids = ListTexts(f, 7);
+                    // the registry sent leaves the list filtered by its former status
+                    Select(f, formed);
+                    Click(f, "btnOuttext");
+                    left = ListTexts(f, 7);
                     f.Close();
-                });
+                }, d => SaveInFolder(db, d));
 
                 Assert.Equal(new List<string> { formed.ToString() }, ids);
+                Assert.Empty(left);
             }
         }
 

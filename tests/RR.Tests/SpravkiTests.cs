@@ -166,7 +166,7 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
                 Assert.True(lv.Items[1].Selected);
                 Select(list, 1);
 
-                // edit: the record is locked while open, the rows come back, a sum is changed
+                // edit: the record is locked while open, the rows come back, a sum is changed, the only LBO row deleted
                 object lockWhileOpen = null;
                 string rowShown = null;
                 Run(db, () => Click(list, "btnEdit"), f => Later(f, () =>
@@ -176,11 +176,13 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
                     rowShown = string.Join(" ", ba.Items[0].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                     Get<TabControl>(f, "tabControl").SelectedIndex = 0;
                     Sums(f, "BA", "300", "200", "0"); Click(f, "btnRefreshBA");
+                    Get<TabControl>(f, "tabControl").SelectedIndex = 1; Get<ListView>(f, "listViewLBO").Items[0].Selected = true; Click(f, "btnDeleteLBO");
                     Click(f, "btnSave"); Click(f, "btnQuit");
                 }));
                 Assert.Equal(1, lockWhileOpen);
                 Assert.Equal("0104 0010001 121  100,5 200,0 0,0", rowShown);
                 Assert.Equal("300|300", db.Scalar("select b.SUM_YEAR1||'|'||i.BA_ITOGO_YEAR1 from SPRAVKA_5_ROW_BA b, SPRAVKA_5_INFO i where i.ID_SPRAVKA = 1"));
+                Assert.Equal(0L, Convert.ToInt64(db.Scalar("select count(*) from SPRAVKA_5_ROW_LBO")));
                 Assert.Equal(0, db.Scalar("select count(ID_USER_LOCK) from SPRAVKA_5_INFO"));
 
                 // another user's lock refuses editing
