@@ -337,6 +337,26 @@ namespace RR.Tests
         }
 
         [Fact]
+        public void FormingRefusesAnLboKosguWhoseParentAFormedRrHolds_AlsoWhenALaterRowIsNotInThatRr()
+        {
+            using (var db = new TestDb())
+            {
+                Seed(db);
+                db.Exec("UPDATE SPR_KOSGU SET CODE_KOSGU_H = '220'");
+                db.Exec("INSERT INTO SPR_KOSGU (CODE_KOSGU, SIGN_TERM, CODE_KOSGU_H, SIGN_SVOD) VALUES ('220', 'N', '900', '')");
+                db.Exec("INSERT INTO RR_INFO (ID_RR, ID_STATUS, NUM_ACCOUNT_BP) VALUES (100, 2, '" + Acc + "')");
+                db.Exec("INSERT INTO RR_ROW_LBO (ID_RR, CODE_GLAVA, CODE_RAZDEL, CODE_STATIA, CODE_VID, CODE_KOSGU, LBO_YEAR1, LBO_YEAR2, LBO_YEAR3) VALUES (100, '092', '0113', '1234567', '244', '220', 5, 0, 0)");
+                R01LookRu lst = Open();
+                string ap = WriteAp(db.Folder);
+                File.AppendAllLines(ap, new[] { "APLBOSTR|09201131234567245226||100.00|0.00|0.00||" }, Encoding.Default);
+                Ui.Run(() => Click(lst, "BtnLoad"), Answer(ap));
+                Assert.Contains("В РР № 101 для БП 00100 в разделе ЛБО присутствует недопустимая БК 0113 1234567 244 226", Do(lst, "btnFormir", f => Formir(f)));
+                Assert.Equal(1L, Convert.ToInt64(db.Scalar("SELECT ID_STATUS FROM RR_INFO WHERE ID_RR <> 100")));
+                Close(lst);
+            }
+        }
+
+        [Fact]
         public void FormingType05SkipsTheCashNoticeChecks()
         {
             using (var db = new TestDb())
