@@ -29,25 +29,25 @@ namespace RR
             using (OleDbCommand lcom = new OleDbCommand(lsql, _OleCon2007))
             {
                 OleDbDataReader Lrd = lcom.ExecuteReader();
-                String[] LSDSSD = new String[12];
+                String[] LRow = new String[12];
 
                 if (Lrd.HasRows == true)
                 {
                     while (Lrd.Read())
                     {
-                        LSDSSD[0] = Lrd["NUM_KU"].ToString();
-                        LSDSSD[1] = Convert.ToDateTime(Lrd["DATE_KU"]).ToString("dd.MM.yyyy");
-                        LSDSSD[2] = Convert.ToDateTime(Lrd["DATE_ACTIV_KU"]).ToString("dd.MM.yyyy");
-                        LSDSSD[3] = Lrd["NAME_SPEC_DIRECTIVE"].ToString();
-                        LSDSSD[4] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[5] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[6] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[7] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[8] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[9] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[10] = Lrd["SIGN_LOAD"].ToString();
-                        LSDSSD[11] = Lrd["ID_KU"].ToString();
-                        ListViewItem lit = new ListViewItem(LSDSSD);
+                        LRow[0] = Lrd["NUM_KU"].ToString();
+                        LRow[1] = Convert.ToDateTime(Lrd["DATE_KU"]).ToString("dd.MM.yyyy");
+                        LRow[2] = Convert.ToDateTime(Lrd["DATE_ACTIV_KU"]).ToString("dd.MM.yyyy");
+                        LRow[3] = Lrd["NAME_SPEC_DIRECTIVE"].ToString();
+                        LRow[4] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[5] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[6] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[7] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[8] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[9] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[10] = Lrd["SIGN_LOAD"].ToString();
+                        LRow[11] = Lrd["ID_KU"].ToString();
+                        ListViewItem lit = new ListViewItem(LRow);
                         PlvKU.Items.Add(lit);
                     }
                 }
@@ -74,19 +74,19 @@ namespace RR
             {
                 com1.Parameters.AddWithValue("@ID_KU", U02LookKu.GKUINFO._ID_KU);
                 OleDbDataReader rd;
-                String[] LSDSSD;
+                String[] LRow;
                 ListViewItem lit;
                 rd = com1.ExecuteReader();
                 if (rd.HasRows == true)
                 {
-                    LSDSSD = new String[4];
+                    LRow = new String[4];
                     while (rd.Read())
                     {
-                        LSDSSD[0] = rd["BA"].ToString();
-                        LSDSSD[1] = Convert.ToDecimal(rd["BA_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[2] = Convert.ToDecimal(rd["BA_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[3] = Convert.ToDecimal(rd["BA_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        lit = new ListViewItem(LSDSSD);
+                        LRow[0] = rd["BA"].ToString();
+                        LRow[1] = Convert.ToDecimal(rd["BA_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[2] = Convert.ToDecimal(rd["BA_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[3] = Convert.ToDecimal(rd["BA_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        lit = new ListViewItem(LRow);
                         PLvBA.Items.Add(lit);
                     }
                 }
@@ -104,19 +104,19 @@ namespace RR
             {
                 com2.Parameters.AddWithValue("@ID_KU", U02LookKu.GKUINFO._ID_KU);
                 OleDbDataReader rd;
-                String[] LSDSSD;
+                String[] LRow;
                 ListViewItem lit;
                 rd = com2.ExecuteReader();
                 if (rd.HasRows == true)
                 {
-                    LSDSSD = new String[4];
+                    LRow = new String[4];
                     while (rd.Read())
                     {
-                        LSDSSD[0] = rd["LBO"].ToString();
-                        LSDSSD[1] = Convert.ToDecimal(rd["LBO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[2] = Convert.ToDecimal(rd["LBO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[3] = Convert.ToDecimal(rd["LBO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        lit = new ListViewItem(LSDSSD);
+                        LRow[0] = rd["LBO"].ToString();
+                        LRow[1] = Convert.ToDecimal(rd["LBO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[2] = Convert.ToDecimal(rd["LBO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[3] = Convert.ToDecimal(rd["LBO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        lit = new ListViewItem(LRow);
                         PLvLBO.Items.Add(lit);
                     }
                 }
@@ -166,52 +166,52 @@ namespace RR
             using (OleDbCommand lcom = new OleDbCommand(lsql, _OleCon2007))
             {
                 OleDbDataReader Lrd = lcom.ExecuteReader();
-                String[] LSDSSD = new String[20];
+                String[] LRow = new String[20];
                 if (Lrd.HasRows == true)
                 {
                     while (Lrd.Read())
                     {
-                        LSDSSD[0] = Lrd["NUM_RR"].ToString();
-                        LSDSSD[1] = Lrd["NUM_RRR"].ToString();
-                        LSDSSD[2] = Lrd["Name_status"].ToString();
-                        LSDSSD[3] = Lrd["Code_Bp"].ToString();
-                        LSDSSD[4] = Lrd["S_Name_Bp"].ToString();
+                        LRow[0] = Lrd["NUM_RR"].ToString();
+                        LRow[1] = Lrd["NUM_RRR"].ToString();
+                        LRow[2] = Lrd["Name_status"].ToString();
+                        LRow[3] = Lrd["Code_Bp"].ToString();
+                        LRow[4] = Lrd["S_Name_Bp"].ToString();
                         if (Lrd["DATE_rr"].ToString().Trim().Length != 0)
-                            LSDSSD[5] = Convert.ToDateTime(Lrd["DATE_rr"]).ToString("dd.MM.yyyy");
+                            LRow[5] = Convert.ToDateTime(Lrd["DATE_rr"]).ToString("dd.MM.yyyy");
                         else
-                            LSDSSD[5] = "";
+                            LRow[5] = "";
 
                         if (Lrd["DATE_ACTIV_rr"].ToString().Trim().Length != 0)
-                            LSDSSD[6] = Convert.ToDateTime(Lrd["DATE_ACTIV_rr"]).ToString("dd.MM.yyyy");
+                            LRow[6] = Convert.ToDateTime(Lrd["DATE_ACTIV_rr"]).ToString("dd.MM.yyyy");
                         else
-                            LSDSSD[6] = "";
+                            LRow[6] = "";
 
                         if (Lrd["DATE_ACTIV_BA"].ToString().Trim().Length != 0)
-                            LSDSSD[7] = Convert.ToDateTime(Lrd["DATE_ACTIV_BA"]).ToString("dd.MM.yyyy");
+                            LRow[7] = Convert.ToDateTime(Lrd["DATE_ACTIV_BA"]).ToString("dd.MM.yyyy");
                         else
-                            LSDSSD[7] = "";
+                            LRow[7] = "";
 
                         if (Lrd["DATE_ACTIV_LBO"].ToString().Trim().Length != 0)
-                            LSDSSD[8] = Convert.ToDateTime(Lrd["DATE_ACTIV_LBO"]).ToString("dd.MM.yyyy");
+                            LRow[8] = Convert.ToDateTime(Lrd["DATE_ACTIV_LBO"]).ToString("dd.MM.yyyy");
                         else
-                            LSDSSD[8] = "";
+                            LRow[8] = "";
 
 
-                        LSDSSD[9] = Lrd["NAME_SECRET"].ToString();
-                        LSDSSD[10] = Lrd["CODE_TOFK"].ToString();
-                        LSDSSD[11] = Lrd["FIO_EXECUTOR"].ToString();
+                        LRow[9] = Lrd["NAME_SECRET"].ToString();
+                        LRow[10] = Lrd["CODE_TOFK"].ToString();
+                        LRow[11] = Lrd["FIO_EXECUTOR"].ToString();
 
-                        LSDSSD[12] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[13] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[14] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[15] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[16] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[17] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
-                        LSDSSD[18] = Lrd["Id_status"].ToString();
-                        LSDSSD[19] = Lrd["ID_rr"].ToString();
+                        LRow[12] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[13] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[14] = Convert.ToDecimal(Lrd["BA_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[15] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR1"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[16] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR2"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[17] = Convert.ToDecimal(Lrd["LBO_ITOGO_YEAR3"]).ToString("#################0.00").Replace(",", ".");
+                        LRow[18] = Lrd["Id_status"].ToString();
+                        LRow[19] = Lrd["ID_rr"].ToString();
 
-                        ListViewItem lit = new ListViewItem(LSDSSD);
-                        if (LSDSSD[1] != "")
+                        ListViewItem lit = new ListViewItem(LRow);
+                        if (LRow[1] != "")
                             lit.BackColor = Color.LemonChiffon;
                         PlvRR.Items.Add(lit);
                     }
@@ -242,30 +242,30 @@ namespace RR
             using (OleDbCommand lcom = new OleDbCommand(lsql, _OleCon2007))
             {
                 OleDbDataReader Lrd = lcom.ExecuteReader();
-                String[] LSDSSD = new String[8];
+                String[] LRow = new String[8];
 
                 while (Lrd.Read())
                 {
 
-                    LSDSSD[0] = Lrd["NUM_RRR"].ToString();
+                    LRow[0] = Lrd["NUM_RRR"].ToString();
 
-                    LSDSSD[1] = Lrd["Name_status"].ToString();
+                    LRow[1] = Lrd["Name_status"].ToString();
                     if (Lrd["DATE_rrr"].ToString().Trim().Length != 0)
-                        LSDSSD[2] = Convert.ToDateTime(Lrd["DATE_rrr"]).ToString("dd.MM.yyyy");
+                        LRow[2] = Convert.ToDateTime(Lrd["DATE_rrr"]).ToString("dd.MM.yyyy");
                     else
-                        LSDSSD[2] = "";
+                        LRow[2] = "";
 
                     if (Lrd["DATE_ACTIV_rrr"].ToString().Trim().Length != 0)
-                        LSDSSD[3] = Convert.ToDateTime(Lrd["DATE_ACTIV_rrr"]).ToString("dd.MM.yyyy");
+                        LRow[3] = Convert.ToDateTime(Lrd["DATE_ACTIV_rrr"]).ToString("dd.MM.yyyy");
                     else
-                        LSDSSD[3] = "";
+                        LRow[3] = "";
 
-                    LSDSSD[4] = Lrd["NAME_SECRET"].ToString();
-                    LSDSSD[5] = Lrd["Fio_EXECUTOR"].ToString();
+                    LRow[4] = Lrd["NAME_SECRET"].ToString();
+                    LRow[5] = Lrd["Fio_EXECUTOR"].ToString();
 
-                    LSDSSD[6] = Lrd["Id_status"].ToString();
-                    LSDSSD[7] = Lrd["ID_rrR"].ToString();
-                    ListViewItem lit = new ListViewItem(LSDSSD);
+                    LRow[6] = Lrd["Id_status"].ToString();
+                    LRow[7] = Lrd["ID_rrR"].ToString();
+                    ListViewItem lit = new ListViewItem(LRow);
                     PlvRRR.Items.Add(lit);
                 }
                 Lrd.Close();
@@ -369,11 +369,11 @@ namespace RR
 
         public void LookLockKU()
         {
-            string lsql, sdiss;
-            Int32 LSDSSD;
+            string lsql, lsqlFio;
+            Int32 LIdUserLock;
 
             _Code_return = 0;
-            LSDSSD = 0;
+            LIdUserLock = 0;
 
             lsql = " Select ID_USER_LOCK  From KU_INFO ";
 
@@ -392,7 +392,7 @@ namespace RR
                     {
                         if (Convert.ToInt16(Lrd["ID_USER_LOCK"]) != 0)
                         {
-                            LSDSSD = Convert.ToInt32(Lrd["ID_USER_LOCK"]);
+                            LIdUserLock = Convert.ToInt32(Lrd["ID_USER_LOCK"]);
                             _Code_return = -1;
                         }
                     }
@@ -401,9 +401,9 @@ namespace RR
 
                 if (_Code_return == -1)
                 {
-                    sdiss = " Select Fio  From Spr_user ";
-                    sdiss = sdiss + "  Where ID_User = " + Convert.ToInt32(LSDSSD);
-                    lcom = new OleDbCommand(sdiss, con);
+                    lsqlFio = " Select Fio  From Spr_user ";
+                    lsqlFio = lsqlFio + "  Where ID_User = " + Convert.ToInt32(LIdUserLock);
+                    lcom = new OleDbCommand(lsqlFio, con);
                     using (lcom)
                     {
                         Lrd = lcom.ExecuteReader();
@@ -454,11 +454,11 @@ namespace RR
 
         public void LookLockRR()
         {
-            string lsql, sdiss;
-            Int32 LSDSSD;
+            string lsql, lsqlFio;
+            Int32 LIdUserLock;
 
             _Code_return = 0;
-            LSDSSD = 0;
+            LIdUserLock = 0;
 
             lsql = " Select ID_USER_LOCK  From RR_INFO ";
 
@@ -479,7 +479,7 @@ namespace RR
                         Debug.WriteLine(Lrd["ID_USER_LOCK"].ToString());
                         if (Convert.ToInt16(Lrd["ID_USER_LOCK"]) != 0)
                         {
-                            LSDSSD = Convert.ToInt32(Lrd["ID_USER_LOCK"]);
+                            LIdUserLock = Convert.ToInt32(Lrd["ID_USER_LOCK"]);
                             _Code_return = -1;
                         }
                     }
@@ -488,9 +488,9 @@ namespace RR
 
                 if (_Code_return == -1)
                 {
-                    sdiss = " Select Fio  From Spr_user ";
-                    sdiss = sdiss + "  Where ID_User = " + Convert.ToInt32(LSDSSD);
-                    lcom = new OleDbCommand(sdiss, con);
+                    lsqlFio = " Select Fio  From Spr_user ";
+                    lsqlFio = lsqlFio + "  Where ID_User = " + Convert.ToInt32(LIdUserLock);
+                    lcom = new OleDbCommand(lsqlFio, con);
                     using (lcom)
                     {
                         Lrd = lcom.ExecuteReader();
