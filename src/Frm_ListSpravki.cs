@@ -31,7 +31,7 @@ namespace RR
         private Button btnAdd;
         private Button btnRespond;
         private Button btnEdit;
-        private CheckBox checkАnnual;
+        private CheckBox checkAnnual;
         private CheckBox checkConfirm;
         private CheckBox checkUnload;
         private ColumnHeader IST_ITOGO_YEAR1;
@@ -87,7 +87,7 @@ namespace RR
             this.toolStripContainer2 = new System.Windows.Forms.ToolStripContainer();
             this.grpBoxViewStatus = new System.Windows.Forms.GroupBox();
             this.checkUnload = new System.Windows.Forms.CheckBox();
-            this.checkАnnual = new System.Windows.Forms.CheckBox();
+            this.checkAnnual = new System.Windows.Forms.CheckBox();
             this.checkConfirm = new System.Windows.Forms.CheckBox();
             this.checkConform = new System.Windows.Forms.CheckBox();
             this.checkDraft = new System.Windows.Forms.CheckBox();
@@ -245,7 +245,7 @@ namespace RR
             // 
             this.grpBoxViewStatus.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.grpBoxViewStatus.Controls.Add(this.checkUnload);
-            this.grpBoxViewStatus.Controls.Add(this.checkАnnual);
+            this.grpBoxViewStatus.Controls.Add(this.checkAnnual);
             this.grpBoxViewStatus.Controls.Add(this.checkConfirm);
             this.grpBoxViewStatus.Controls.Add(this.checkConform);
             this.grpBoxViewStatus.Controls.Add(this.checkDraft);
@@ -267,16 +267,16 @@ namespace RR
             this.checkUnload.UseVisualStyleBackColor = true;
             this.checkUnload.CheckedChanged += new System.EventHandler(this.checkUnload_CheckedChanged);
             // 
-            // checkАnnual
+            // checkAnnual
             // 
-            this.checkАnnual.AutoSize = true;
-            this.checkАnnual.Location = new System.Drawing.Point(6, 92);
-            this.checkАnnual.Name = "checkАnnual";
-            this.checkАnnual.Size = new System.Drawing.Size(98, 17);
-            this.checkАnnual.TabIndex = 4;
-            this.checkАnnual.Text = "Аннулировано";
-            this.checkАnnual.UseVisualStyleBackColor = true;
-            this.checkАnnual.CheckedChanged += new System.EventHandler(this.checkАnnual_CheckedChanged);
+            this.checkAnnual.AutoSize = true;
+            this.checkAnnual.Location = new System.Drawing.Point(6, 92);
+            this.checkAnnual.Name = "checkAnnual";
+            this.checkAnnual.Size = new System.Drawing.Size(98, 17);
+            this.checkAnnual.TabIndex = 4;
+            this.checkAnnual.Text = "Аннулировано";
+            this.checkAnnual.UseVisualStyleBackColor = true;
+            this.checkAnnual.CheckedChanged += new System.EventHandler(this.checkAnnual_CheckedChanged);
             // 
             // checkConfirm
             // 
@@ -717,7 +717,7 @@ namespace RR
                 checkConform.Checked, // Согласовано
                 checkUnload.Checked, // Выгружен
                 checkConfirm.Checked, // Утвержден
-                checkАnnual.Checked // Аннулирован
+                checkAnnual.Checked // Аннулирован
             };
             for (int k = 0; k <= Set_bool.Count - 1; k++)
             {
@@ -749,7 +749,7 @@ namespace RR
                 checkConform.Checked, // Согласовано
                 checkUnload.Checked, // Выгружен
                 checkConfirm.Checked, // Утвержден
-                checkАnnual.Checked // Аннулирован
+                checkAnnual.Checked // Аннулирован
             };
             for (int k = 0; k <= Set_bool.Count - 1; k++)
             {
@@ -785,10 +785,10 @@ namespace RR
 
             //флажок на проверку статуса выбранной справки(подразделения), нахождение выбранного в списке статуса
             bool flg_Draft = false;// черновик
-            bool flg_Сonform = false;// согласовано
+            bool flg_Conform = false;// согласовано
             bool flg_Unload = false;// выгружено
             bool flg_Confirm = false; //утвержден
-            bool flg_Аnnual = false; // аннулирован
+            bool flg_Annual = false; // аннулирован
 
             // флажок на определение совпадения кода КФ
             bool flg_CODE_DEP = true;
@@ -805,11 +805,11 @@ namespace RR
                     if (CODE_DEP != ((Class_Spravka_5)item.Tag).CODE_DEP && flg_CODE_DEP == true)
                         flg_CODE_DEP = false;
                     if (((Class_Spravka_5)item.Tag).ID_STATUS == 1) { flg_Draft = true; }
-                    if (((Class_Spravka_5)item.Tag).ID_STATUS == 2) { flg_Сonform = true; }
+                    if (((Class_Spravka_5)item.Tag).ID_STATUS == 2) { flg_Conform = true; }
                     if (((Class_Spravka_5)item.Tag).ID_STATUS == 3) { flg_Unload = true; }
                     if (((Class_Spravka_5)item.Tag).ID_STATUS == 4) { flg_Confirm = true; }
-                    if (((Class_Spravka_5)item.Tag).ID_STATUS == 5) { flg_Аnnual = true; }
-                    if (flg_Draft == true && flg_Сonform != false && flg_Unload != false && flg_Confirm != false && flg_Аnnual == true) //выход из цикла
+                    if (((Class_Spravka_5)item.Tag).ID_STATUS == 5) { flg_Annual = true; }
+                    if (flg_Draft == true && flg_Conform != false && flg_Unload != false && flg_Confirm != false && flg_Annual == true) //выход из цикла
                         break;
                 }
             }
@@ -822,11 +822,11 @@ namespace RR
                     if (CODE_DEP != ((Class_Spravka_9)item.Tag).CODE_DEP && flg_CODE_DEP == true)
                         flg_CODE_DEP = false;
                     if (((Class_Spravka_9)item.Tag).ID_STATUS == 1) { flg_Draft = true; }
-                    if (((Class_Spravka_9)item.Tag).ID_STATUS == 2) { flg_Сonform = true; }
+                    if (((Class_Spravka_9)item.Tag).ID_STATUS == 2) { flg_Conform = true; }
                     if (((Class_Spravka_9)item.Tag).ID_STATUS == 3) { flg_Unload = true; }
                     if (((Class_Spravka_9)item.Tag).ID_STATUS == 4) { flg_Confirm = true; }
-                    if (((Class_Spravka_9)item.Tag).ID_STATUS == 5) { flg_Аnnual = true; }
-                    if (flg_Draft == true && flg_Сonform != false && flg_Unload != false && flg_Confirm != false && flg_Аnnual == true) //выход из цикла
+                    if (((Class_Spravka_9)item.Tag).ID_STATUS == 5) { flg_Annual = true; }
+                    if (flg_Draft == true && flg_Conform != false && flg_Unload != false && flg_Confirm != false && flg_Annual == true) //выход из цикла
                         break;
                 }
             }
@@ -847,13 +847,13 @@ namespace RR
 
             btnAdd.Enabled = true; // создание
 
-            btnDelete.Enabled = flg_Draft && flg_Сonform == false && flg_Unload == false && flg_Confirm == false && flg_Аnnual == false; // удаление
+            btnDelete.Enabled = flg_Draft && flg_Conform == false && flg_Unload == false && flg_Confirm == false && flg_Annual == false; // удаление
 
-            btnConform.Enabled = flg_Draft && flg_Сonform == false && flg_Unload == false && flg_Confirm == false && flg_Аnnual == false; // согласовать
-            btnUnload.Enabled = flg_Draft == false && (flg_Сonform || flg_Unload || flg_Confirm || flg_Аnnual) && flg_CODE_DEP; // выгрузить
-            btnConfirm.Enabled = flg_Draft == false && flg_Сonform == false && flg_Confirm == false && (flg_Unload == true || flg_Аnnual == true); // утвердить
-            btnAnnual.Enabled = flg_Draft == false && flg_Сonform == false && flg_Аnnual == false && (flg_Unload == true || flg_Confirm == true); //аннулировать
-            btnRespond.Enabled = flg_Draft == false && (flg_Сonform != false || flg_Unload != false || flg_Confirm != false || flg_Аnnual != false); // вернуть в статус  черновик
+            btnConform.Enabled = flg_Draft && flg_Conform == false && flg_Unload == false && flg_Confirm == false && flg_Annual == false; // согласовать
+            btnUnload.Enabled = flg_Draft == false && (flg_Conform || flg_Unload || flg_Confirm || flg_Annual) && flg_CODE_DEP; // выгрузить
+            btnConfirm.Enabled = flg_Draft == false && flg_Conform == false && flg_Confirm == false && (flg_Unload == true || flg_Annual == true); // утвердить
+            btnAnnual.Enabled = flg_Draft == false && flg_Conform == false && flg_Annual == false && (flg_Unload == true || flg_Confirm == true); //аннулировать
+            btnRespond.Enabled = flg_Draft == false && (flg_Conform != false || flg_Unload != false || flg_Confirm != false || flg_Annual != false); // вернуть в статус  черновик
 
 
             SelNumSpr.Clear(); //запоминаем номера выбранных строк при сортировке
@@ -1173,8 +1173,8 @@ namespace RR
                     ((Class_Spravka_9)item.Tag).Annual();
                 }
             }
-            if (checkАnnual.Checked == false)
-                checkАnnual.Checked = true;
+            if (checkAnnual.Checked == false)
+                checkAnnual.Checked = true;
             else
                 FillListView();
         }
@@ -1265,7 +1265,7 @@ namespace RR
         {
             FillListView();
         }
-        private void checkАnnual_CheckedChanged(object sender, EventArgs e)
+        private void checkAnnual_CheckedChanged(object sender, EventArgs e)
         {
             FillListView();
         }

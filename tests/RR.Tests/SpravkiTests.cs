@@ -306,7 +306,7 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
                 {
                     Frm_ListSpravki list = new Frm_ListSpravki();
                     list.LoadForm(9, new ToolStripStatusLabel());
-                    foreach (string c in new[] { "checkConform", "checkUnload", "checkConfirm", "checkАnnual" }) Get<CheckBox>(list, c).Checked = true;
+                    foreach (string c in new[] { "checkConform", "checkUnload", "checkConfirm", "checkAnnual" }) Get<CheckBox>(list, c).Checked = true;
                     foreach (string button in new[] { "btnConform", "btnUnload", "btnConfirm", "btnAnnual", "btnConfirm", "btnAnnual", "btnRespond", "btnConform" })
                     {
                         Select(list, x);
