@@ -141,14 +141,14 @@ namespace RR
         }
 
         // ==============           Загрузка  данных  о   ставке                   ========
-        public void LoadRR(int Pid_PPP, DataTable _PtbPusto)
+        public void LoadRR(int Pid_RRR, DataTable _PtbPusto)
         {
             string sql;
 
             sql = " Select A.Id_RRR, A.NUM_RRR, A.ID_Secret, A.DATE_RRR, A.DATE_ACTIV_RRR, ";
             sql = sql + " B.Id_RR, B.NUM_RR ";
             sql = sql + " From RRR_INFO A ,RR_INFO B";
-            sql = sql + " Where A.ID_RRR = B.ID_RRR and A.ID_RRR =  " + Pid_PPP;
+            sql = sql + " Where A.ID_RRR = B.ID_RRR and A.ID_RRR =  " + Pid_RRR;
 
             using (OleDbDataAdapter da = new OleDbDataAdapter(sql, FStart.Gds._OleCon2007))
             {

@@ -41,13 +41,13 @@ namespace RR
             _DT = new DataTable();
             SelectCH();                   //select check
             ///////filling
-            string uu;
+            string LLine;
             StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
             while (!LsR.EndOfStream)
             {
                 _KolRec += 1;
-                uu = LsR.ReadLine();
-                string[] Words = uu.Split('|');
+                LLine = LsR.ReadLine();
+                string[] Words = LLine.Split('|');
                 if (Words[0] == "TO")
                 {
                     if (Words[1] != "1") continue;
@@ -285,15 +285,15 @@ namespace RR
         {
             Ppb = Lpb; Ltb = Ptb;
             Ppb.Minimum = 0; Ppb.Maximum = 4;
-            string uu;
+            string LLine;
             StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
             Ppb.Value += 1;
             while (!LsR.EndOfStream)
             {
                 Ppb.Refresh();
                 _KolRec += 1;
-                uu = LsR.ReadLine();
-                string[] Words = uu.Split('|');
+                LLine = LsR.ReadLine();
+                string[] Words = LLine.Split('|');
                 if (Words[0] == "TO")
                 {
                     if (Words[1] != "1") continue;
@@ -331,12 +331,12 @@ namespace RR
             using (OleDbCommand cmd = new OleDbCommand(str, FStart.Gds._OleCon2007))
             {
                 cmd.Parameters.Add(new OleDbParameter("?a", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?b", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10)); cmd.Parameters.Add(new OleDbParameter("?l", System.Data.OleDb.OleDbType.Char, 10));
-                string uu;
+                string LLine;
                 StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
                 while (!LsR.EndOfStream)
                 {
-                    uu = LsR.ReadLine();
-                    string[] Words = uu.Split('|');
+                    LLine = LsR.ReadLine();
+                    string[] Words = LLine.Split('|');
                     if (Words[0] == "BBRL")
                     {
                         if (Words[8] == "00000" || Words[8] == ("00" + FStart.GGlava._Code_Glava))
@@ -624,13 +624,13 @@ namespace RR
                 cmd.Parameters.Add(new OleDbParameter("?b", OleDbType.VarChar));
                 cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                 cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
-                string uu;
+                string LLine;
                 StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
                 while (!LsR.EndOfStream)
                 {
                     _KolRec += 1;
-                    uu = LsR.ReadLine();
-                    string[] Words = uu.Split('|');
+                    LLine = LsR.ReadLine();
+                    string[] Words = LLine.Split('|');
                     if (Words[0] == "TFST")
                     {
                         cmd.Parameters["?a"].Value = Words[3].ToString().Trim();
@@ -829,15 +829,15 @@ namespace RR
         {
             Ppb = Lpb; Ltb = Ptb;
             Ppb.Minimum = 0; Ppb.Maximum = 4;
-            string uu;
+            string LLine;
             StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
             Ppb.Value += 1;
             while (!LsR.EndOfStream)
             {
                 Ppb.Refresh();
                 _KolRec += 1;
-                uu = LsR.ReadLine();
-                string[] Words = uu.Split('|');
+                LLine = LsR.ReadLine();
+                string[] Words = LLine.Split('|');
                 if (Words[0] == "TO")
                 {
                     if (Words[1] != "1") continue;
@@ -873,12 +873,12 @@ namespace RR
             using (OleDbCommand cmd = new OleDbCommand(str, FStart.Gds._OleCon2007))
             {
                 cmd.Parameters.Add(new OleDbParameter("?a", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?b", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar)); cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
-                string uu;
+                string LLine;
                 StreamReader LsR = new StreamReader(_PUTH, System.Text.Encoding.Default);
                 while (!LsR.EndOfStream)
                 {
-                    uu = LsR.ReadLine();
-                    string[] Words = uu.Split('|');
+                    LLine = LsR.ReadLine();
+                    string[] Words = LLine.Split('|');
                     if (Words[0] == "VERL")
                     {
                         if (Words[7] == "00000" || Words[7] == ("00" + FStart.GGlava._Code_Glava))

@@ -96,8 +96,8 @@ namespace RR
                 listViewBA.Items.Add(lvi);
             }
             // -----------------------
-            int xxx = FindDataR(ref listViewBA, _data);
-            if (xxx != -1) listViewBA.Items[xxx].Selected = true;
+            int index = FindDataR(ref listViewBA, _data);
+            if (index != -1) listViewBA.Items[index].Selected = true;
             // -----------------------
             if (listViewBA.Items.Count == 0)
             {

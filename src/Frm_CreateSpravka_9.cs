@@ -468,25 +468,25 @@ namespace RR
                 cmbYear.SelectedIndex = 0;
             dtCreate.Value = Spravka_9.CurrentSpravka.DATE_FORPRINT;
 
-            List<Class_Dep> ListTdp;
+            List<Class_Dep> lstDep;
             if (Spravka_9.CurrentSpravka.CODE_DEP != "")
             {
-                ListTdp = (from ActList in CollectionSpr.ListDep
+                lstDep = (from ActList in CollectionSpr.ListDep
                            where ActList.CODE_DEP == Spravka_9.CurrentSpravka.CODE_DEP
                               && ActList.SIGN_DELETE != "D"
                            select ActList).ToList();
-                if (ListTdp.Count == 1)
+                if (lstDep.Count == 1)
                 {
-                    txtDep.Tag = ListTdp[0];
-                    txtDep.Text = ListTdp[0].CODE_DEP + " - " + ListTdp[0].F_NAME_DEP;
+                    txtDep.Tag = lstDep[0];
+                    txtDep.Text = lstDep[0].CODE_DEP + " - " + lstDep[0].F_NAME_DEP;
                 }
                 else
                 {
-                    ListTdp = (from ActList in CollectionSpr.ListDep
+                    lstDep = (from ActList in CollectionSpr.ListDep
                                where ActList.CODE_DEP == Spravka_9.CurrentSpravka.CODE_DEP
                                select ActList).ToList();
-                    if (ListTdp.Count > 0)
-                        txtDep.Text = ListTdp[0].CODE_DEP + " - " + ListTdp[0].S_NAME_DEP + " - (Удален)";
+                    if (lstDep.Count > 0)
+                        txtDep.Text = lstDep[0].CODE_DEP + " - " + lstDep[0].S_NAME_DEP + " - (Удален)";
                     else
                         txtDep.Text = Spravka_9.CurrentSpravka.CODE_DEP + " - (Удален)";
                 }

@@ -503,7 +503,7 @@ namespace RR
         public static void FillRuc(DataTable dtRuc, ComboBox cbRuc)
         {
             string SQL = " ";
-            string Strw = " ";
+            string LFioRuc = " ";
             SQL = " SELECT Fio_Ruc";
             SQL = SQL + " FROM Nva_rr_Grs ";
             using (OleDbCommand Com = new OleDbCommand(SQL, FStart.Gds._OleCon2007))
@@ -511,7 +511,7 @@ namespace RR
                 OleDbDataReader Read = Com.ExecuteReader();
                 while (Read.Read())
                 {
-                    Strw = Read["Fio_Ruc"].ToString().Trim();
+                    LFioRuc = Read["Fio_Ruc"].ToString().Trim();
                 }
                 Read.Close();
             }
@@ -526,7 +526,7 @@ namespace RR
                 cbRuc.DataSource = dtRuc;
                 cbRuc.DisplayMember = "Fio";
                 cbRuc.ValueMember = "Name_Post";
-                cbRuc.Text = Strw;
+                cbRuc.Text = LFioRuc;
             }
         }
 

@@ -318,9 +318,9 @@ namespace RR
                     {
                         _sw.WriteLine("<?xml version=\"1.0\" encoding=\"WINDOWS-1251\" standalone=\"yes\"?>");
                         _sw.WriteLine("<PACKET_ED xmlns=\"urn:mfrf-ru:ed:v2.0\" FORMAT_VERSION=\"2009.01\" SOFTWARE_PRODUCT=\"ГРС_СПРАВКИ\" SOFTWARE_PRODUCT_VERSION=\"" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Trim() + "\">");
-                        foreach (Int32 _Kz in ListNumSpr)
+                        foreach (Int32 _IdSpr in ListNumSpr)
                         {
-                            Class_Spravka_5 _CurSpr = Spravka_5.Read(_Kz);
+                            Class_Spravka_5 _CurSpr = Spravka_5.Read(_IdSpr);
                             if (_CurSpr != null)
                             {
                                 _sw.WriteLine("<SPR>");

@@ -75,12 +75,12 @@ namespace RR
             }
         }
 
-        public void LoadRR(int Pid_PPP, DataTable _PtbPusto)
+        public void LoadRR(int Pid_RRR, DataTable _PtbPusto)
         {
             string sQLB = " Select A.Id_RRR, A.NUM_RRR, A.ID_Secret, A.DATE_RRR, A.DATE_ACTIV_RRR, ";
             sQLB += " B.Id_RR, B.NUM_RR ";
             sQLB += " From RRR_INFO A ,RR_INFO B";
-            sQLB += " Where A.ID_RRR = B.ID_RRR and A.ID_RRR =  " + Pid_PPP;
+            sQLB += " Where A.ID_RRR = B.ID_RRR and A.ID_RRR =  " + Pid_RRR;
 
             using (OleDbDataAdapter _myAdapterRRR = new OleDbDataAdapter(sQLB, FStart.Gds._OleCon2007))
             {

@@ -662,7 +662,7 @@ namespace RR
             
             if (!Read(true)) return;
 
-            Int32 _adat = 0;
+            Int32 _table = 0;
 
             String _str;
             OleDbCommand _OleDb;
@@ -682,7 +682,7 @@ namespace RR
             //БА
             if (ListDataBA != null && ListDataBA.Count > 0)
             {
-                _adat = 1;
+                _table = 1;
                 foreach (Class_Spravka_Data_R _ba in ListDataBA)
                 {
                     Int32 _index = _list.FindIndex(c => c.CODE_RAZDEL == "00");
@@ -859,7 +859,7 @@ namespace RR
 
             if (ListDataLBO != null && ListDataLBO.Count > 0)
             {
-                _adat = 2;
+                _table = 2;
                 foreach (Class_Spravka_Data_R _lbo in ListDataLBO)
                 {
 
@@ -1101,7 +1101,7 @@ namespace RR
 
             }
 
-            switch (_adat)
+            switch (_table)
             {
                 case 1:
                     _Rep.Load(Application.StartupPath + "\\Rep\\REP_SPR_9_BA.frx");

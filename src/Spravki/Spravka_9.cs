@@ -34,7 +34,7 @@ namespace RR
         public static Class_Spravka_9 Read(int ID_SPRAVKA)
         {
             OleDbDataReader DR;
-            Class_Spravka_9 _Class_5 = null;
+            Class_Spravka_9 _Class_9 = null;
 
             string strQ = "SELECT Head.NUM_SPRAVKA, Head.ID_STATUS, Head.CURRENT_YEAR, Head.CODE_GLAVA, Head.CODE_DEP, Head.DATE_FORPRINT, Head.DATE_CHANGE_STATUS, Head.FIO_EXECUTOR_CREATE, Head.POST_EXECUTOR_CREATE, Head.FIO_CHIEF, Head.POST_CHIEF, Head.FIO_MAIN_CHIEF, Head.POST_MAIN_CHIEF, Head.FIO_EXECUTOR_CHANGE, Head.POST_EXECUTOR_CHANGE, Head.OSNOVANIE, Head.CODE_VIDIZM, Head.DATE_OSNOVANIE, Head.NUM_OSNOVANIE, Head.BA_ITOGO_YEAR1, Head.BA_ITOGO_YEAR2, Head.BA_ITOGO_YEAR3, Head.LBO_ITOGO_YEAR1, Head.LBO_ITOGO_YEAR2, Head.LBO_ITOGO_YEAR3, SPR_STATUS_SPRAVKA.NAME_STATUS, KLK_DEP.F_NAME_DEP AS NAME_DEP, KLK_VIDIZM.F_NAME_VIDIZM AS NAME_VIDIZM FROM (((SPRAVKA_9_INFO AS Head LEFT JOIN SPR_STATUS_SPRAVKA ON Head.ID_STATUS = SPR_STATUS_SPRAVKA.ID_STATUS) LEFT JOIN KLK_DEP ON Head.CODE_DEP = KLK_DEP.CODE_DEP) LEFT JOIN KLK_VIDIZM ON Head.CODE_VIDIZM = KLK_VIDIZM.CODE_VIDIZM) WHERE Head.ID_SPRAVKA = " + ID_SPRAVKA.ToString();
             OleDbCommand olecmd;
@@ -44,44 +44,44 @@ namespace RR
                 DR = olecmd.ExecuteReader();
                 if (DR.HasRows)
                 {
-                    _Class_5 = new Class_Spravka_9();
+                    _Class_9 = new Class_Spravka_9();
                     while (DR.Read())
                     {
-                        _Class_5.ID_SPRAVKA = ID_SPRAVKA;
-                        _Class_5.NUM_SPRAVKA = Convert.ToInt16(DR["NUM_SPRAVKA"]);
-                        _Class_5.ID_STATUS = Convert.ToInt16(DR["ID_STATUS"]);
-                        _Class_5.NAME_STATUS = DR["NAME_STATUS"].ToString();
-                        if (_Class_5.ID_STATUS != 1)
-                            _Class_5.flgOnlyView = true;
+                        _Class_9.ID_SPRAVKA = ID_SPRAVKA;
+                        _Class_9.NUM_SPRAVKA = Convert.ToInt16(DR["NUM_SPRAVKA"]);
+                        _Class_9.ID_STATUS = Convert.ToInt16(DR["ID_STATUS"]);
+                        _Class_9.NAME_STATUS = DR["NAME_STATUS"].ToString();
+                        if (_Class_9.ID_STATUS != 1)
+                            _Class_9.flgOnlyView = true;
                         else
-                            _Class_5.flgOnlyView = false;
-                        _Class_5.CODE_GLAVA = DR["CODE_GLAVA"].ToString();
-                        _Class_5.CURRENT_YEAR = Convert.ToInt16(DR["CURRENT_YEAR"]);
-                        _Class_5.CODE_DEP = DR["CODE_DEP"].ToString();
-                        _Class_5.NAME_DEP = DR["NAME_DEP"].ToString();
-                        _Class_5.DATE_FORPRINT = (DateTime)DR["DATE_FORPRINT"];
-                        _Class_5.FIO_EXECUTOR_CREATE = DR["FIO_EXECUTOR_CREATE"].ToString();
-                        _Class_5.POST_EXECUTOR_CREATE = DR["POST_EXECUTOR_CREATE"].ToString();
-                        _Class_5.FIO_CHIEF = DR["FIO_CHIEF"].ToString();
-                        _Class_5.POST_CHIEF = DR["POST_CHIEF"].ToString();
-                        _Class_5.FIO_MAIN_CHIEF = DR["FIO_MAIN_CHIEF"].ToString();
-                        _Class_5.POST_MAIN_CHIEF = DR["POST_MAIN_CHIEF"].ToString();
-                        _Class_5.FIO_EXECUTOR_CHANGE = DR["FIO_EXECUTOR_CHANGE"].ToString();
-                        _Class_5.POST_EXECUTOR_CHANGE = DR["POST_EXECUTOR_CHANGE"].ToString();
-                        _Class_5.CODE_VIDIZM = DR["CODE_VIDIZM"].ToString();
-                        _Class_5.NAME_VIDIZM = DR["NAME_VIDIZM"].ToString();
-                        _Class_5.OSNOVANIE = DR["OSNOVANIE"].ToString();
+                            _Class_9.flgOnlyView = false;
+                        _Class_9.CODE_GLAVA = DR["CODE_GLAVA"].ToString();
+                        _Class_9.CURRENT_YEAR = Convert.ToInt16(DR["CURRENT_YEAR"]);
+                        _Class_9.CODE_DEP = DR["CODE_DEP"].ToString();
+                        _Class_9.NAME_DEP = DR["NAME_DEP"].ToString();
+                        _Class_9.DATE_FORPRINT = (DateTime)DR["DATE_FORPRINT"];
+                        _Class_9.FIO_EXECUTOR_CREATE = DR["FIO_EXECUTOR_CREATE"].ToString();
+                        _Class_9.POST_EXECUTOR_CREATE = DR["POST_EXECUTOR_CREATE"].ToString();
+                        _Class_9.FIO_CHIEF = DR["FIO_CHIEF"].ToString();
+                        _Class_9.POST_CHIEF = DR["POST_CHIEF"].ToString();
+                        _Class_9.FIO_MAIN_CHIEF = DR["FIO_MAIN_CHIEF"].ToString();
+                        _Class_9.POST_MAIN_CHIEF = DR["POST_MAIN_CHIEF"].ToString();
+                        _Class_9.FIO_EXECUTOR_CHANGE = DR["FIO_EXECUTOR_CHANGE"].ToString();
+                        _Class_9.POST_EXECUTOR_CHANGE = DR["POST_EXECUTOR_CHANGE"].ToString();
+                        _Class_9.CODE_VIDIZM = DR["CODE_VIDIZM"].ToString();
+                        _Class_9.NAME_VIDIZM = DR["NAME_VIDIZM"].ToString();
+                        _Class_9.OSNOVANIE = DR["OSNOVANIE"].ToString();
                         if (DR["DATE_OSNOVANIE"].ToString() != "")
-                            _Class_5.DATE_OSNOVANIE = (DateTime)DR["DATE_OSNOVANIE"];
+                            _Class_9.DATE_OSNOVANIE = (DateTime)DR["DATE_OSNOVANIE"];
                         else
-                            _Class_5.DATE_OSNOVANIE = null;
-                        _Class_5.NUM_OSNOVANIE = DR["NUM_OSNOVANIE"].ToString();
-                        _Class_5.BA_ITOGO_YEAR1 = Convert.ToDecimal(DR["BA_ITOGO_YEAR1"]);
-                        _Class_5.BA_ITOGO_YEAR2 = Convert.ToDecimal(DR["BA_ITOGO_YEAR2"]);
-                        _Class_5.BA_ITOGO_YEAR3 = Convert.ToDecimal(DR["BA_ITOGO_YEAR3"]);
-                        _Class_5.LBO_ITOGO_YEAR1 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR1"]);
-                        _Class_5.LBO_ITOGO_YEAR2 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR2"]);
-                        _Class_5.LBO_ITOGO_YEAR3 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR3"]);
+                            _Class_9.DATE_OSNOVANIE = null;
+                        _Class_9.NUM_OSNOVANIE = DR["NUM_OSNOVANIE"].ToString();
+                        _Class_9.BA_ITOGO_YEAR1 = Convert.ToDecimal(DR["BA_ITOGO_YEAR1"]);
+                        _Class_9.BA_ITOGO_YEAR2 = Convert.ToDecimal(DR["BA_ITOGO_YEAR2"]);
+                        _Class_9.BA_ITOGO_YEAR3 = Convert.ToDecimal(DR["BA_ITOGO_YEAR3"]);
+                        _Class_9.LBO_ITOGO_YEAR1 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR1"]);
+                        _Class_9.LBO_ITOGO_YEAR2 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR2"]);
+                        _Class_9.LBO_ITOGO_YEAR3 = Convert.ToDecimal(DR["LBO_ITOGO_YEAR3"]);
                     }
                 }
                 DR.Close();
@@ -93,8 +93,8 @@ namespace RR
                 DR = olecmd.ExecuteReader();
                 if (DR.HasRows)
                 {
-                    _Class_5.ListDataBA = new List<Class_Spravka_Data_R>();
-                    _Class_5.ListDataBA.Clear();
+                    _Class_9.ListDataBA = new List<Class_Spravka_Data_R>();
+                    _Class_9.ListDataBA.Clear();
                     while (DR.Read())
                     {
                         Class_Spravka_Data_R _TabS = new Class_Spravka_Data_R();
@@ -109,7 +109,7 @@ namespace RR
                         _TabS.SUM_YEAR1 = Convert.ToDecimal(DR["SUM_YEAR1"]);
                         _TabS.SUM_YEAR2 = Convert.ToDecimal(DR["SUM_YEAR2"]);
                         _TabS.SUM_YEAR3 = Convert.ToDecimal(DR["SUM_YEAR3"]);
-                        _Class_5.ListDataBA.Add(_TabS);
+                        _Class_9.ListDataBA.Add(_TabS);
                     }
                 }
                 DR.Close();
@@ -121,8 +121,8 @@ namespace RR
                 DR = olecmd.ExecuteReader();
                 if (DR.HasRows)
                 {
-                    _Class_5.ListDataLBO= new List<Class_Spravka_Data_R>();
-                    _Class_5.ListDataLBO.Clear();
+                    _Class_9.ListDataLBO= new List<Class_Spravka_Data_R>();
+                    _Class_9.ListDataLBO.Clear();
                     while (DR.Read())
                     {
                         Class_Spravka_Data_R _TabS = new Class_Spravka_Data_R();
@@ -137,13 +137,13 @@ namespace RR
                         _TabS.SUM_YEAR1 = Convert.ToDecimal(DR["SUM_YEAR1"]);
                         _TabS.SUM_YEAR2 = Convert.ToDecimal(DR["SUM_YEAR2"]);
                         _TabS.SUM_YEAR3 = Convert.ToDecimal(DR["SUM_YEAR3"]);
-                        _Class_5.ListDataLBO.Add(_TabS);
+                        _Class_9.ListDataLBO.Add(_TabS);
                     }
                 }
                 DR.Close();
             }
 
-            return _Class_5;
+            return _Class_9;
         }
 
         public static void FillList()
@@ -262,41 +262,41 @@ namespace RR
                         sw.WriteLine("<PACKET_ED xmlns=\"urn:mfrf-ru:ed:v2.0\" FORMAT_VERSION=\"2009.01\" SOFTWARE_PRODUCT=\"ГРС_СПРАВКИ\" SOFTWARE_PRODUCT_VERSION=\"" + Assembly.GetExecutingAssembly().GetName().Version.ToString().Trim() + "\">");
                         foreach (int i in ListNumSpr)
                         {
-                            Class_Spravka_9 _Class_5 = Read(i);
-                            if (_Class_5 != null)
+                            Class_Spravka_9 _Class_9 = Read(i);
+                            if (_Class_9 != null)
                             {
                                 sw.WriteLine("<UVDM>");
                                 /* идентификатор учреждения*/
-                                sw.WriteLine("<CODE_GRBS>" + _Class_5.CODE_GLAVA.ToString() + "</CODE_GRBS>");
+                                sw.WriteLine("<CODE_GRBS>" + _Class_9.CODE_GLAVA.ToString() + "</CODE_GRBS>");
                                 /* дата получения информации */
-                                sw.WriteLine("<DATE_FORM>" + _Class_5.DATE_FORPRINT.ToString("yyyy-MM-dd") + "</DATE_FORM>");
+                                sw.WriteLine("<DATE_FORM>" + _Class_9.DATE_FORPRINT.ToString("yyyy-MM-dd") + "</DATE_FORM>");
                                 /* финансовый год */
-                                sw.WriteLine("<FIN_YEAR>" + _Class_5.CURRENT_YEAR.ToString() + "</FIN_YEAR>");
+                                sw.WriteLine("<FIN_YEAR>" + _Class_9.CURRENT_YEAR.ToString() + "</FIN_YEAR>");
                                 /* № УВДМ */
-                                sw.WriteLine("<NUM_UVDM>" + _Class_5.NUM_SPRAVKA.ToString() + "</NUM_UVDM>");
+                                sw.WriteLine("<NUM_UVDM>" + _Class_9.NUM_SPRAVKA.ToString() + "</NUM_UVDM>");
                                 /* код ГРБС */
-                                sw.WriteLine("<CODE_DEP>" + _Class_5.CODE_DEP.ToString() + "</CODE_DEP>");
+                                sw.WriteLine("<CODE_DEP>" + _Class_9.CODE_DEP.ToString() + "</CODE_DEP>");
                                 /* код вида изменений */
-                                sw.WriteLine("<CODE_IZM>" + _Class_5.CODE_VIDIZM.ToString() + "</CODE_IZM>");
+                                sw.WriteLine("<CODE_IZM>" + _Class_9.CODE_VIDIZM.ToString() + "</CODE_IZM>");
                                 /* основание для внесения изменений */
-                                sw.WriteLine("<OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_5.OSNOVANIE.ToString()).ToString() + "</OSNOV_IZM>");
+                                sw.WriteLine("<OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.OSNOVANIE.ToString()).ToString() + "</OSNOV_IZM>");
                                 /* дата решения */
-                                if (_Class_5.DATE_OSNOVANIE != null)
-                                    sw.WriteLine("<DATE_OSNOV_IZM>" + _Class_5.DATE_OSNOVANIE.Value.ToString("yyyy-MM-dd") + "</DATE_OSNOV_IZM>");
+                                if (_Class_9.DATE_OSNOVANIE != null)
+                                    sw.WriteLine("<DATE_OSNOV_IZM>" + _Class_9.DATE_OSNOVANIE.Value.ToString("yyyy-MM-dd") + "</DATE_OSNOV_IZM>");
                                 else
                                     sw.WriteLine("<DATE_OSNOV_IZM></DATE_OSNOV_IZM>");
                                 /* номер решения */
-                                sw.WriteLine("<NUM_OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_5.NUM_OSNOVANIE.ToString()).ToString() + "</NUM_OSNOV_IZM>");
+                                sw.WriteLine("<NUM_OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.NUM_OSNOVANIE.ToString()).ToString() + "</NUM_OSNOV_IZM>");
                                 /* Контрольная сумма справки */
-                                sw.WriteLine("<KONTR_SUM>" + Class_CRC16.CalcCRC16(_Class_5.MakeKsSpravka().ToString()).ToString() + "</KONTR_SUM>");
+                                sw.WriteLine("<KONTR_SUM>" + Class_CRC16.CalcCRC16(_Class_9.MakeKsSpravka().ToString()).ToString() + "</KONTR_SUM>");
                                 //Бюджетные ассигнования
-                                if (_Class_5.ListDataBA!=null && _Class_5.ListDataBA.Count >0)
+                                if (_Class_9.ListDataBA!=null && _Class_9.ListDataBA.Count >0)
                                 {
                                     sw.WriteLine("<RAZDEL IDRAZDEL=\"1\">");
-                                    for (int j = 0; j < _Class_5.ListDataBA.Count; j++)
+                                    for (int j = 0; j < _Class_9.ListDataBA.Count; j++)
                                     {
                                         sw.WriteLine("<STR IDSTR=\"" + Convert.ToString(j + 1) + "\">");
-                                        Class_Spravka_Data_R _Tab = _Class_5.ListDataBA[j];
+                                        Class_Spravka_Data_R _Tab = _Class_9.ListDataBA[j];
                                         sw.WriteLine("<CODE_RD>" + _Tab.CODE_RAZDEL.Substring(0,2) + "</CODE_RD>");
                                         sw.WriteLine("<CODE_PRD>" + _Tab.CODE_RAZDEL.Substring(2, 2) + "</CODE_PRD>");
                                         sw.WriteLine("<CODE_CS>" + _Tab.CODE_STATIA + "</CODE_CS>");
@@ -309,13 +309,13 @@ namespace RR
                                     sw.WriteLine("</RAZDEL>");
                                 }
                                 //ЛБО
-                                if (_Class_5.ListDataLBO != null && _Class_5.ListDataLBO.Count > 0)
+                                if (_Class_9.ListDataLBO != null && _Class_9.ListDataLBO.Count > 0)
                                 {
                                     sw.WriteLine("<RAZDEL IDRAZDEL=\"2\">");
-                                    for (int j = 0; j < _Class_5.ListDataLBO.Count; j++)
+                                    for (int j = 0; j < _Class_9.ListDataLBO.Count; j++)
                                     {
                                         sw.WriteLine("<STR IDSTR=\"" + Convert.ToString(j + 1) + "\">");
-                                        Class_Spravka_Data_R _Tab = _Class_5.ListDataLBO[j];
+                                        Class_Spravka_Data_R _Tab = _Class_9.ListDataLBO[j];
                                         sw.WriteLine("<CODE_RD>" + _Tab.CODE_RAZDEL.Substring(0, 2) + "</CODE_RD>");
                                         sw.WriteLine("<CODE_PRD>" + _Tab.CODE_RAZDEL.Substring(2, 2) + "</CODE_PRD>");
                                         sw.WriteLine("<CODE_CS>" + _Tab.CODE_STATIA + "</CODE_CS>");
