@@ -402,7 +402,7 @@ namespace RR
                 if (_Code_return == -1)
                 {
                     lsqlFio = " Select Fio  From Spr_user ";
-                    lsqlFio = lsqlFio + "  Where ID_User = " + Convert.ToInt32(LIdUserLock);
+                    lsqlFio = lsqlFio + "  Where ID_User = " + LIdUserLock;
                     lcom = new OleDbCommand(lsqlFio, con);
                     using (lcom)
                     {
@@ -489,7 +489,7 @@ namespace RR
                 if (_Code_return == -1)
                 {
                     lsqlFio = " Select Fio  From Spr_user ";
-                    lsqlFio = lsqlFio + "  Where ID_User = " + Convert.ToInt32(LIdUserLock);
+                    lsqlFio = lsqlFio + "  Where ID_User = " + LIdUserLock;
                     lcom = new OleDbCommand(lsqlFio, con);
                     using (lcom)
                     {

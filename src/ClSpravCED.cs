@@ -195,7 +195,7 @@ namespace RR
                     cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                     cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
                     cmd.Parameters["?a"].Value = Convert.ToInt32(Prd["Id_bp"]);
-                    cmd.Parameters["?b"].Value = Convert.ToInt32(Lid);
+                    cmd.Parameters["?b"].Value = Lid;
                     cmd.Parameters["?c"].Value = Prd["Num_account"].ToString().Trim();
                     cmd.Parameters["?d"].Value = System.DateTime.Parse(Prd["date_load"].ToString()).ToString("d", CultureInfo.CreateSpecificCulture("en-US"));
                     _KolRecLoad += 1;
@@ -260,8 +260,8 @@ namespace RR
                         cmdd.Parameters.Add(new OleDbParameter("?b", OleDbType.BigInt));
                         cmdd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                         cmdd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
-                        cmdd.Parameters["?a"].Value = Convert.ToInt32(Lid_Bp);
-                        cmdd.Parameters["?b"].Value = Convert.ToInt32(Lid_Tofk);
+                        cmdd.Parameters["?a"].Value = Lid_Bp;
+                        cmdd.Parameters["?b"].Value = Lid_Tofk;
                         cmdd.Parameters["?c"].Value = PdrL["NUM_ACCOUNT"].ToString().Trim();
                         cmdd.Parameters["?d"].Value = System.DateTime.Parse(PdrL["date_load"].ToString()).ToString("d", CultureInfo.CreateSpecificCulture("en-US"));
                         _KolRecLoad += 1;
@@ -444,7 +444,7 @@ namespace RR
         private void EditLicChetBP(int Pid_bp)
         {
             string str = " Update  SPR_Account Set  SIGN_DELETE = 'D' ";
-            str += " Where  SIGN_DELETE = 'W' and Id_BP = " + Convert.ToInt32(Pid_bp) + "";
+            str += " Where  SIGN_DELETE = 'W' and Id_BP = " + Pid_bp + "";
             using (OleDbCommand cmd = new OleDbCommand(str, FStart.Gds._OleCon2007))
             {
                 cmd.ExecuteNonQuery();
@@ -480,7 +480,7 @@ namespace RR
                     cmd.Parameters.Add(new OleDbParameter("?b", OleDbType.BigInt));
                     cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                     cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
-                    cmd.Parameters["?a"].Value = Convert.ToInt32(_Id_BpNew);
+                    cmd.Parameters["?a"].Value = _Id_BpNew;
                     cmd.Parameters["?b"].Value = Convert.ToInt32(dr["ID_Tofk"]);
                     cmd.Parameters["?c"].Value = dr["NUM_ACCOUNT"].ToString().Trim();
                     cmd.Parameters["?d"].Value = System.DateTime.Parse(dr["date_load"].ToString()).ToString("d", CultureInfo.CreateSpecificCulture("en-US"));
@@ -816,7 +816,7 @@ namespace RR
                     cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                     cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
                     cmd.Parameters["?a"].Value = Convert.ToInt32(dr["ID_BP"]);
-                    cmd.Parameters["?b"].Value = Convert.ToInt32(_Id_BpNew);
+                    cmd.Parameters["?b"].Value = _Id_BpNew;
                     cmd.Parameters["?c"].Value = dr["NUM_ACCOUNT"].ToString().Trim();
                     System.Diagnostics.Debug.WriteLine(dr["date_load"].ToString());
                     cmd.Parameters["?d"].Value = System.DateTime.Parse(dr["date_load"].ToString()).ToString("d", CultureInfo.CreateSpecificCulture("en-US"));
@@ -992,7 +992,7 @@ namespace RR
                     cmd.Parameters.Add(new OleDbParameter("?b", OleDbType.BigInt));
                     cmd.Parameters.Add(new OleDbParameter("?c", OleDbType.VarChar));
                     cmd.Parameters.Add(new OleDbParameter("?d", System.Data.OleDb.OleDbType.Char, 10));
-                    cmd.Parameters["?a"].Value = Convert.ToInt32(_Id_BpNew);
+                    cmd.Parameters["?a"].Value = _Id_BpNew;
                     cmd.Parameters["?b"].Value = Convert.ToInt32(dr["ID_Tofk"]);
                     cmd.Parameters["?c"].Value = dr["NUM_ACCOUNT"].ToString().Trim();
                     cmd.Parameters["?d"].Value = System.DateTime.Parse(dr["date_load"].ToString()).ToString("d", CultureInfo.CreateSpecificCulture("en-US"));

@@ -61,7 +61,6 @@ namespace RR
         // после этого вычисляется crc 16 битное
         public int MakeKsSpravka()
         {
-            int _kc = 0;
             string _str = "";
             string _query = "SELECT * FROM SPRAVKA_5_INFO WHERE ID_SPRAVKA = " + ID_SPRAVKA.ToString();
             OleDbCommand ocmd = new OleDbCommand(_query, FStart.Gds._OleCon2007);
@@ -133,9 +132,7 @@ namespace RR
             }
             r.Close();
 
-            _kc = Class_CRC16.CalcCRC16(_str);
-
-            return _kc;
+            return Class_CRC16.CalcCRC16(_str);
         }
         // вернуть признак - справка загрузилась полностью или нет
         public bool IsFullFill = false;

@@ -1260,11 +1260,11 @@ namespace RR
                     if (c == 1)
                         if (c < i)
                             if (c == Index)
-                                _TextBox.Text = _TextBox.Text.Substring(2, i - 2).ToString();
+                                _TextBox.Text = _TextBox.Text.Substring(2, i - 2);
                     if (c == 2 && _s.Substring(0, 1) == "-")
                         if (c < i)
                             if (c == Index)
-                                _TextBox.Text = _TextBox.Text.Substring(3, i - 3).ToString();
+                                _TextBox.Text = _TextBox.Text.Substring(3, i - 3);
                     break;
                 case "1":
                 case "2":
@@ -1322,10 +1322,10 @@ namespace RR
                     if(i > 0)
                         if (_s.Substring(0, 1) == "-")
                             if (c + 1 == Index && c == 1)
-                                _TextBox.Text = _TextBox.Text.Substring(2, i-2).ToString();
+                                _TextBox.Text = _TextBox.Text.Substring(2, i-2);
                     if (c == 0)
                         if (c + 1 == Index && Index > -1)
-                            _TextBox.Text = _TextBox.Text.Substring(1, i-1).ToString();
+                            _TextBox.Text = _TextBox.Text.Substring(1, i-1);
                     break;
             }
         }

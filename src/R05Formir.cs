@@ -538,7 +538,7 @@ namespace RR
             {
                 try
                 {
-                    string dis = Com.ExecuteScalar().ToString();
+                    Com.ExecuteScalar().ToString();   // пустая таблица (null) - исключение
                     R01LookRu.GRRINFO._Code_return = 0;
                 }
                 catch

@@ -712,7 +712,7 @@ namespace RR
 			string FOLD = "";
 			DirectoryInfo Dir = new DirectoryInfo(Lname);
 			FileInfo F = new FileInfo (Lname);
-			string LExtension = F.Extension.Length >= 3 ? F.Extension.ToString().Substring(1,2).ToUpper() : "";
+			string LExtension = F.Extension.Length >= 3 ? F.Extension.Substring(1,2).ToUpper() : "";
 
 			switch (LExtension)
 			{

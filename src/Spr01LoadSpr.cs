@@ -389,7 +389,7 @@ namespace RR
             else
             {
                 FileInfo F = new FileInfo(Lname);
-                if (F.Extension.ToString().ToUpper() != ".EXE") GSprav._Error = -1;
+                if (F.Extension.ToUpper() != ".EXE") GSprav._Error = -1;
             }
         }
 

@@ -17,12 +17,12 @@ namespace RR
         
         public static String ReplaceToXML(string buf)
         {
-            buf = buf.Replace("&", "&amp;").ToString();
-            buf = buf.Replace(">", "&gt;").ToString();
+            buf = buf.Replace("&", "&amp;");
+            buf = buf.Replace(">", "&gt;");
             buf = buf.Replace("<", "&lt;");
-            buf = buf.Replace("\"", "&quot;").ToString();
-            buf = buf.Replace("''", "&apos;").ToString();
-            buf = buf.Replace("`", "&apos;").ToString();
+            buf = buf.Replace("\"", "&quot;");
+            buf = buf.Replace("''", "&apos;");
+            buf = buf.Replace("`", "&apos;");
             return buf;
         }
         //-------------------------------------------------------------------------------------------
@@ -330,12 +330,12 @@ namespace RR
                                 _sw.WriteLine("<NUM_SPR>" + _CurSpr.NUM_SPRAVKA.ToString() + "</NUM_SPR>");
                                 _sw.WriteLine("<CODE_DEP>" + _CurSpr.CODE_DEP.ToString() + "</CODE_DEP>");
                                 _sw.WriteLine("<CODE_IZM>" + _CurSpr.CODE_VIDIZM.ToString() + "</CODE_IZM>");
-                                _sw.WriteLine("<OSNOV_IZM>" + ReplaceToXML(_CurSpr.OSNOVANIE.ToString()).ToString() + "</OSNOV_IZM>");
+                                _sw.WriteLine("<OSNOV_IZM>" + ReplaceToXML(_CurSpr.OSNOVANIE) + "</OSNOV_IZM>");
                                 if (_CurSpr.DATE_OSNOVANIE != null)
                                     _sw.WriteLine("<DATE_OSNOV_IZM>" + _CurSpr.DATE_OSNOVANIE.Value.ToString("yyyy-MM-dd") + "</DATE_OSNOV_IZM>");
                                 else
                                     _sw.WriteLine("<DATE_OSNOV_IZM></DATE_OSNOV_IZM>");
-                                _sw.WriteLine("<NUM_OSNOV_IZM>" + ReplaceToXML(_CurSpr.NUM_OSNOVANIE.ToString()).ToString() + "</NUM_OSNOV_IZM>");
+                                _sw.WriteLine("<NUM_OSNOV_IZM>" + ReplaceToXML(_CurSpr.NUM_OSNOVANIE) + "</NUM_OSNOV_IZM>");
                                 _sw.WriteLine("<CODE_QUESTION>" + _CurSpr.CODE_QUESTION.ToString() + "</CODE_QUESTION>");
                                 _sw.WriteLine("<CODE_DOP_INF>" + _CurSpr.CODE_DOP_INFO.ToString() + "</CODE_DOP_INF>");
                                 _sw.WriteLine("<KONTR_SUM>" + Class_CRC16.CalcCRC16(_CurSpr.MakeKsSpravka().ToString()).ToString() + "</KONTR_SUM>");

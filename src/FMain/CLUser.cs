@@ -37,8 +37,7 @@ namespace RR
 
         private void Dolg_id_Max()
         {
-            string strSelect = " ";
-            strSelect = " SELECT max(ID_post) FROM spr_post ";
+            string strSelect = " SELECT max(ID_post) FROM spr_post ";
 
             using (OleDbCommand com = new OleDbCommand(strSelect, FStart.Gds._OleCon2007))
             {
@@ -188,7 +187,7 @@ namespace RR
                 else
                     com.Parameters["b"].Value = _Num_Phone;
                 
-                com.Parameters["V"].Value = (int)_Id_Dolg;
+                com.Parameters["V"].Value = _Id_Dolg;
 
                 com.ExecuteNonQuery();
             }
@@ -222,8 +221,8 @@ namespace RR
                 
                 com.Parameters["c"].Value = _Num_Room;
                 com.Parameters["b"].Value = _Num_Phone;
-                com.Parameters["V"].Value = (int)_Id_Dolg;
-                com.Parameters["?s"].Value = (int)_Id_user;
+                com.Parameters["V"].Value = _Id_Dolg;
+                com.Parameters["?s"].Value = _Id_user;
 
                 com.ExecuteNonQuery();
                 LoadPusto();
@@ -258,7 +257,7 @@ namespace RR
         {
             //если пользователь уже введен - Выход
             string strselect = " select Count(*) from  spr_login  ";
-            strselect += " Where Id_user = " + Convert.ToInt32(_Id_user);
+            strselect += " Where Id_user = " + _Id_user;
             using (OleDbCommand com = new OleDbCommand(strselect, FStart.Gds._OleCon2007))
             {
                 if (Convert.ToInt32(com.ExecuteScalar()) != 0)
@@ -281,9 +280,9 @@ namespace RR
                 com.Parameters.Add(new OleDbParameter("c", OleDbType.Char, 1));
                 com.Parameters.Add(new OleDbParameter("b", OleDbType.VarChar,10));
 
-                com.Parameters["u"].Value = (int)_Id_user;
+                com.Parameters["u"].Value = _Id_user;
                 com.Parameters["a"].Value = _Login;
-                com.Parameters["c"].Value = Convert.ToInt16(_Code_acces);
+                com.Parameters["c"].Value = _Code_acces;
                 com.Parameters["b"].Value =_Pass_word;
                 com.ExecuteNonQuery();
             }
@@ -305,7 +304,7 @@ namespace RR
                 com.Parameters.Add(new OleDbParameter("?s", OleDbType.BigInt));
 
                 com.Parameters["a"].Value = _Login;
-                com.Parameters["c"].Value = Convert.ToInt16(_Code_acces);
+                com.Parameters["c"].Value = _Code_acces;
                 com.Parameters["b"].Value = _Pass_word;
                 com.Parameters["?s"].Value = Pid;
 

@@ -876,9 +876,9 @@ namespace RR
                 }
                 ardr.Close();
             }
-            Query = " Update RR_info Set Id_bp = " + Convert.ToInt32(_ID_BP) + ",";
-            Query = Query + " Id_TOFK = " + Convert.ToInt32(_ID_TOFK) + ",";
-            Query = Query + " ID_ACCOUNT = " + Convert.ToInt32(_ID_ACCOUNT);
+            Query = " Update RR_info Set Id_bp = " + _ID_BP + ",";
+            Query = Query + " Id_TOFK = " + _ID_TOFK + ",";
+            Query = Query + " ID_ACCOUNT = " + _ID_ACCOUNT;
             Query = Query + " Where Id_RR = " + _ID_RR;
             acom = new OleDbCommand(Query, FStart.Gds._OleCon2007);
             using (acom)

@@ -592,7 +592,6 @@ namespace RR
 
         public int MakeKsSpravka()
         {
-            int _ret = 0;
             String str = "";
             // головная часть
             String STRSEL = "SELECT * FROM SPRAVKA_9_INFO WHERE ID_SPRAVKA = " + ID_SPRAVKA.ToString();
@@ -651,8 +650,7 @@ namespace RR
                     str += (Convert.ToDecimal(_OleDr["SUM_YEAR3"]) * 10).ToString();
                 }
             }_OleDr.Close();
-            _ret = Class_CRC16.CalcCRC16(str);
-            return _ret;
+            return Class_CRC16.CalcCRC16(str);
         }
 
         public void Print()

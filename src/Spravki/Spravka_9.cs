@@ -279,14 +279,14 @@ namespace RR
                                 /* код вида изменений */
                                 sw.WriteLine("<CODE_IZM>" + _Class_9.CODE_VIDIZM.ToString() + "</CODE_IZM>");
                                 /* основание для внесения изменений */
-                                sw.WriteLine("<OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.OSNOVANIE.ToString()).ToString() + "</OSNOV_IZM>");
+                                sw.WriteLine("<OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.OSNOVANIE) + "</OSNOV_IZM>");
                                 /* дата решения */
                                 if (_Class_9.DATE_OSNOVANIE != null)
                                     sw.WriteLine("<DATE_OSNOV_IZM>" + _Class_9.DATE_OSNOVANIE.Value.ToString("yyyy-MM-dd") + "</DATE_OSNOV_IZM>");
                                 else
                                     sw.WriteLine("<DATE_OSNOV_IZM></DATE_OSNOV_IZM>");
                                 /* номер решения */
-                                sw.WriteLine("<NUM_OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.NUM_OSNOVANIE.ToString()).ToString() + "</NUM_OSNOV_IZM>");
+                                sw.WriteLine("<NUM_OSNOV_IZM>" + Spravka_5.ReplaceToXML(_Class_9.NUM_OSNOVANIE) + "</NUM_OSNOV_IZM>");
                                 /* Контрольная сумма справки */
                                 sw.WriteLine("<KONTR_SUM>" + Class_CRC16.CalcCRC16(_Class_9.MakeKsSpravka().ToString()).ToString() + "</KONTR_SUM>");
                                 //Бюджетные ассигнования
