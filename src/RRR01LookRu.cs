@@ -1210,6 +1210,12 @@ namespace RR
                 }
         }
 
+        // ключ сортировки даты dd.MM.yyyy: yyyyMMdd (пустая дата - пустой ключ)
+        private static string DateKey(string PDate)
+        {
+            return string.Concat(PDate.Split('.').Reverse());
+        }
+
         private void lvRRR_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             if (e.Column == 0)
@@ -1277,7 +1283,7 @@ namespace RR
                 if (C0 == false)
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => string.Concat(srt.SubItems[2].Text.Split('.').Reverse())).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => DateKey(srt.SubItems[2].Text)).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1290,7 +1296,7 @@ namespace RR
                 else
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => string.Concat(srt.SubItems[2].Text.Split('.').Reverse())).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => DateKey(srt.SubItems[2].Text)).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1306,7 +1312,7 @@ namespace RR
                 if (C0 == false)
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => string.Concat(srt.SubItems[3].Text.Split('.').Reverse())).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderBy(srt => DateKey(srt.SubItems[3].Text)).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
@@ -1319,7 +1325,7 @@ namespace RR
                 else
                 {
                     List<ListViewItem> topS = new List<ListViewItem>();
-                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => string.Concat(srt.SubItems[3].Text.Split('.').Reverse())).ToList();
+                    topS = lvRRR.Items.Cast<ListViewItem>().OrderByDescending(srt => DateKey(srt.SubItems[3].Text)).ToList();
                     lvRRR.Items.Clear();
                     foreach (ListViewItem srt11 in topS)
                     {
