@@ -3,7 +3,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-    public sealed class OleDbTransaction : IDisposable
+    public sealed class OleDbTransaction
     {
         internal readonly SqliteTransaction Inner;
 
@@ -12,7 +12,5 @@ namespace System.Data.OleDb
         public void Commit() { Inner.Commit(); }
 
         public void Rollback() { Inner.Rollback(); }
-
-        public void Dispose() { Inner.Dispose(); }
     }
 }
