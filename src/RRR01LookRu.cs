@@ -1145,8 +1145,11 @@ namespace RR
                             sw.WriteLine(GOutText._APREORG);
                         }
 
-                        GRRINFO._ID_STATUS = 3;
-                        GRRINFO.RR_Info_Edit();
+                        if (myButton.Name == "btnOuttext")
+                        {
+                            GRRINFO._ID_STATUS = 3;
+                            GRRINFO.RR_Info_Edit();
+                        }
                     }
                     sw.Close();
 
@@ -1157,8 +1160,11 @@ namespace RR
                         GlReestr._ID_RRR = Convert.ToInt32(dr["ID_RRR"]);
                         GlReestr.Select_RRR_Info();
 
-                        GlReestr._ID_STATUS = 3;
-                        GlReestr.Update_RRR_Info();
+                        if (myButton.Name == "btnOuttext")
+                        {
+                            GlReestr._ID_STATUS = 3;
+                            GlReestr.Update_RRR_Info();
+                        }
                     
                     }
 

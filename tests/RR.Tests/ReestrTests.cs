@@ -222,11 +222,17 @@ namespace RR.Tests
         /// <summary>Отправить ФК выбранные реестры; файл пишется в папку теста</summary>
         static List<string> Send(TestDb db, params int[] ids)
         {
+            return Send(db, "btnOuttext", ids);
+        }
+
+        /// <summary>Отправить ФК (btnOuttext) или выгрузить в файл (btnUnloadRRR) выбранные реестры</summary>
+        static List<string> Send(TestDb db, string button, params int[] ids)
+        {
             return Ui.Run(() =>
             {
                 RRR01LookRu f = Open();
                 Select(f, ids);
-                Click(f, "btnOuttext");
+                Click(f, button);
                 f.Close();
             }, d => SaveInFolder(db, d));
         }
@@ -266,6 +272,23 @@ namespace RR.Tests
                 Assert.StartsWith("APRC||092/00101/002|", lines[6]);
                 Assert.Equal(0, Convert.ToInt32(db.Scalar("SELECT COUNT(*) FROM RR_INFO WHERE ID_STATUS <> 3")));
                 Assert.Equal(3, Convert.ToInt32(db.Scalar("SELECT ID_STATUS FROM RRR_INFO")));
+            }
+        }
+
+        [Fact]
+        public void Unload_ConfirmedAndAnnulledRegistries_WritesFileAndKeepsTheirStatuses()
+        {
+            using (TestDb db = new TestDb())
+            {
+                Seed(db);
+                int confirmed = RRR(db, 4, 0), annulled = RRR(db, 5, 0);
+                RR(db, 4, 0, confirmed);
+                RR(db, 5, 0, annulled);
+                Assert.Contains("Текстовый файл сформирован!", Send(db, "btnUnloadRRR", confirmed, annulled));
+
+                Assert.Equal(2, File.ReadAllLines(Directory.GetFiles(db.Folder, "00092*.AP*").Single()).Count(l => l.StartsWith("AP|")));
+                Assert.Equal("4,5", db.Scalar("SELECT group_concat(ID_STATUS) FROM (SELECT ID_STATUS FROM RRR_INFO ORDER BY ID_RRR)"));
+                Assert.Equal("4,5", db.Scalar("SELECT group_concat(ID_STATUS) FROM (SELECT ID_STATUS FROM RR_INFO ORDER BY ID_RR)"));
             }
         }
 
