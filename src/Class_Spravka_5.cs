@@ -1045,6 +1045,7 @@ namespace RR
                 case 1: rep.Load(Application.StartupPath + "\\Rep\\REP_SPR_5_BA.frx"); break;
                 case 2: rep.Load(Application.StartupPath + "\\Rep\\REP_SPR_5_BA_LBO.frx"); break;
                 case 3: rep.Load(Application.StartupPath + "\\Rep\\REP_SPR_5_IST.frx"); break;
+                default: rep.Dispose(); return;
             }
             rep.Dictionary.Connections[0].ConnectionString = FStart.Gds._ConnectStr;
             rep.RegisterData(_tba, "BA");

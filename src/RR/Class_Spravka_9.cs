@@ -1107,6 +1107,9 @@ namespace RR
                 case 2:
                     _Rep.Load(Application.StartupPath + "\\Rep\\REP_SPR_9_BA_LBO.frx");
                     break;
+                default:
+                    _Rep.Dispose();
+                    return;
             }
 
             _Rep.Dictionary.Connections[0].ConnectionString = FStart.Gds._ConnectStr;

@@ -379,6 +379,11 @@ INSERT INTO SPR_USER VALUES (2, 'Петров', 'Петр', 'Петрович', 
                         Assert.Single(reports);
                         Assert.Equal(0L, Convert.ToInt64(db.Scalar(lockOf)));
                         reports.Clear();
+                        // without rows there is no template to print: nothing is shown, and no crash
+                        foreach (string rows in type == 5 ? new[] { "BA", "LBO", "IST" } : new[] { "BA", "LBO" })
+                            db.Exec("delete from SPRAVKA_" + type + "_ROW_" + rows);
+                        Assert.Empty(Print(db, type));
+                        Assert.Empty(reports);
                     }
                 }
                 finally { FastReport.Report.ShowHandler = null; }
